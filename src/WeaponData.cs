@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public struct WeaponData
+{
+	
+	public string weaponName;
+	public Vector3 weaponLocalPosition;
+	
+	public WeaponData(string _weaponName, Vector3 _weaponLocalPosition)
+	{
+		weaponName = _weaponName;
+		weaponLocalPosition  =_weaponLocalPosition;
+	}
+	
+	public string ObjectToString()
+	{
+		// Format is name}x,y,z, so a weapon name must not contain "}".
+		string _retStr = weaponName+"}"+
+			weaponLocalPosition.x+","+weaponLocalPosition.y+","+weaponLocalPosition.z;
+		return _retStr;
+	}
+	
+	public static WeaponData StringToObject(string data)
+	{
+		string[] splitStgs = data.Split ('}');
+		WeaponData returnData;
+		returnData = new WeaponData();
+		returnData.weaponName=splitStgs[0];
+		
+		string[] posXYZ = splitStgs [1].Split (',');
+		returnData.weaponLocalPosition = new Vector3 (float.Parse (posXYZ [0]), 
+		                                              float.Parse (posXYZ [1]),float.Parse (posXYZ [2]));
+		return returnData;
+		
+	}
+}
