@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SampleClassLibrary;
 using System.Collections.Generic;
 
 
@@ -253,6 +252,8 @@ public class AssignAllInGameStart : MonoBehaviour {
 
 		WrongWay = GameObject.Find ("WrongWay");
 		WrongWay.SetActive (false);
+		ArrowToR = GameObject.Find ("ArrowToR");
+		ArrowToR.SetActive (false);
 		
 		GameOverSCreen.isGameOver = false;
 	
@@ -310,6 +311,8 @@ public class AssignAllInGameStart : MonoBehaviour {
 		DecodeMainPlayer();
 
 		DecodeNPCPlayers ();
+
+		DecodeMPPlayers ();
 
 		int counter = 0;
 		foreach (GameObject o in ListOfCars) {

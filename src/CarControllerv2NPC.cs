@@ -213,9 +213,8 @@ public class CarControllerv2NPC : CarControllerv2Parent
 		
 		v.y += 5;
 		RaycastHit hit;
-		// This overload reads layerMask as the max distance, so the layer 11 mask value is used as
-		// a length and every layer is hit.
-		if( Physics.Raycast( new Ray( v, Vector3.down ), out hit, layerMask) )
+		// Only layer 11 counts as ground for the respawn.
+		if( Physics.Raycast( new Ray( v, Vector3.down ), out hit, Mathf.Infinity, layerMask) )
 		{
 			v.y = hit.point.y + 1f;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ServerEntities;
 public class GameModeSelectionScreen : UIScreen {
 	public static GameModeSelectionScreen Instance;
 	public GameObject RequestIcon;

@@ -121,7 +121,7 @@ public class IntelligentTurret : MonoBehaviour {
 						if (Physics.Raycast (myTransform.position, myTransform.forward, out hit, 100)) {
 								Collider c = hit.collider;
 								Vector3 position = hit.point;
-								c.SendMessage ("AquireDamage", Power, SendMessageOptions.DontRequireReceiver);
+								c.SendMessage ("AquireDamage", new DamageData (MainObject.transform, Power, AssignAllInGameStart.Instance.TransformToID [MainObject.transform]), SendMessageOptions.DontRequireReceiver);
 								GameObject o = ThePoolManager.Instance.allPools [5].GetObject ();
 								o.transform.position = position;
 								// The pooled hit effect is parented to the struck collider so it

@@ -128,7 +128,7 @@ public class MissileController : MonoBehaviour {
         visible =true;
     }
     
-    void OnBecameInVisible() {
+    void OnBecameInvisible() {
         visible = false;
     }
 }

@@ -153,9 +153,9 @@ public class MultiplayerLogic : MonoBehaviour
 		foreach(var o in cenv._cardatas)
         {
             string id = o.ID;
-            // Ids carry a prefix before '$'; computer cars whose prefix matches this device go to
-            // the NPC list, every other car to the multiplayer list.
-            string actualId = id.Split('$')[0];
+            // A computer car's id starts with its owner's id; the cars of this device go to the
+            // NPC list, every other car to the multiplayer list.
+            string actualId = id.Substring(0, id.IndexOf("_theaicarsonly_"));
             print("Other : " + id);
             if (actualId != currentPlayerActualID)
 			{
@@ -198,10 +198,8 @@ public class MultiplayerLogic : MonoBehaviour
 	
 	public void CallWhenReady()
 	{
-		// The string is taken before the id is set, so the sent data carries the previous id
-		// value.
-		string mycarDataInstring = currentPlayerCarData.ToStringFormat();
         currentPlayerCarData.ID = currentPlayerId;
+		string mycarDataInstring = currentPlayerCarData.ToStringFormat();
 		print("mycarDataInstring :: " + mycarDataInstring);
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(name,"AddMPPlayer", mycarDataInstring,true);
 		GameObject.Find("Garage").SetActive(false);
