@@ -197,7 +197,7 @@ using System.Collections.Generic;
 									CancelAddWeapon_Other.SetActive(true);
 									All_Guns.SetActive(true);
 									SetWeaponCounterText();
-
+									return;
 								}
 							} 
 							else 

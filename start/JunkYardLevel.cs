@@ -42,6 +42,8 @@ namespace StartProgram
 			// after it.
 			GameObject junkYardCameraObject = Root("JunkYardCamera", GarageCarSpot + new Vector3(4, 2, -14));
 			junkYardCameraObject.tag = "MainCamera";
+			// The screens place this camera by local pose, relative to the rig it sits on.
+			junkYardCameraObject.transform.parent = Root("GarageCameraRig", new Vector3(-8, 1.5f, 27)).transform;
 			junkYardCameraObject.transform.LookAt(GarageCarSpot);
 			Camera junkYardCamera = junkYardCameraObject.AddComponent<Camera>();
 			junkYardCamera.enabled = false;
