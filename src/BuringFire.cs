@@ -27,7 +27,7 @@ public class BuringFire : MonoBehaviour {
 		{
 			x = 0f;
 			y -= step;
-			if(y <= 0)
+			if(y < 0)
 			{
 				x =0f;
 				y = step * (gridSize-1);
