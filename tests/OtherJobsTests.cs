@@ -184,24 +184,31 @@ public class OtherJobsTests : GameTest
 
 	/// <summary>
 	/// The host tallies: a majority wins, a tie is drawn among the tied choices (types 0 race,
-	/// 2 death match; maps 1..3).
+	/// 2 death match; maps 1..3). The draw is seeded: 4 draws the first tied choice, 1 the last,
+	/// 8 the middle one of three.
 	/// </summary>
 	[Theory]
-	[InlineData(2, 1, 2, 1, 0, "0", "1")]
-	[InlineData(1, 2, 1, 0, 2, "2", "3")]
-	[InlineData(1, 2, 0, 2, 1, "2", "2")]
-	[InlineData(2, 1, 0, 1, 2, "0", "3")]
-	[InlineData(2, 1, 1, 1, 1, "0", "123")]
-	[InlineData(1, 1, 1, 1, 0, "02", "12")]
-	[InlineData(3, 1, 1, 1, 2, "0", "3")]
-	[InlineData(1, 1, 1, 0, 1, "02", "13")]
-	[InlineData(2, 2, 1, 2, 1, "02", "2")]
-	[InlineData(1, 1, 0, 1, 1, "02", "23")]
-	[InlineData(2, 2, 2, 1, 1, "02", "1")]
-	public void J26_TalliesPickTheMajorityOrDrawAmongTies(int race, int deathMatch, int map1, int map2, int map3, string types, string maps)
+	[InlineData(2, 1, 2, 1, 0, 1, 0, 1)]
+	[InlineData(1, 2, 1, 0, 2, 1, 2, 3)]
+	[InlineData(1, 2, 0, 2, 1, 1, 2, 2)]
+	[InlineData(2, 1, 0, 1, 2, 1, 0, 3)]
+	[InlineData(3, 1, 1, 1, 2, 1, 0, 3)]
+	[InlineData(2, 2, 1, 2, 1, 4, 0, 2)]
+	[InlineData(2, 2, 2, 1, 1, 1, 2, 1)]
+	[InlineData(1, 1, 1, 1, 0, 4, 0, 1)]
+	[InlineData(1, 1, 1, 1, 0, 1, 2, 2)]
+	[InlineData(1, 1, 1, 0, 1, 4, 0, 1)]
+	[InlineData(1, 1, 1, 0, 1, 1, 2, 3)]
+	[InlineData(1, 1, 0, 1, 1, 4, 0, 2)]
+	[InlineData(1, 1, 0, 1, 1, 1, 2, 3)]
+	[InlineData(2, 1, 1, 1, 1, 4, 0, 1)]
+	[InlineData(2, 1, 1, 1, 1, 8, 0, 2)]
+	[InlineData(2, 1, 1, 1, 1, 1, 0, 3)]
+	public void J26_TalliesPickTheMajorityOrDrawAmongTies(int race, int deathMatch, int map1, int map2, int map3, int seed, int type, int map)
 	{
 		JoinLobby(race + deathMatch - 1);
 		Device.Tap(race > 0 ? "VoteRace" : "VoteDeathMatch");
+		UnityEngine.Random.InitState(seed);
 		Deliver(Lobby, "Remote_SendRaceVote", null, race > 0 ? race - 1 : 0);
 		Deliver(Lobby, "Remote_SendDeathMatchVote", null, race > 0 ? deathMatch : deathMatch - 1);
 		Device.Run(2.1f);
@@ -209,11 +216,12 @@ public class OtherJobsTests : GameTest
 		int mine = Array.FindIndex(votes, v => v > 0);
 		Device.Tap("VoteMap" + (mine + 1));
 		votes[mine]--;
+		UnityEngine.Random.InitState(seed);
 		for (int i = 0; i < 3; i++)
 			Deliver(Lobby, "Remote_VoteMap" + (i + 1), null, votes[i]);
 		Device.Run(2.1f);
-		Assert.Contains(Sent("Remote_GetGameType").Single(), types);
-		Assert.Contains(Sent("RemoteMapResult").Single(), maps);
+		Assert.Equal(new[] { type.ToString() }, Sent("Remote_GetGameType"));
+		Assert.Equal(new[] { map.ToString() }, Sent("RemoteMapResult"));
 		NoExceptions();
 	}
 
@@ -422,6 +430,200 @@ public class OtherJobsTests : GameTest
 		Host.DrawGizmos();
 		Assert.Equal(5, Shader.GetGlobalFloat("_Mass"));
 		Assert.Equal(new Vector3(1, 2, 3), Shader.GetGlobalVector("_BPOS"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J30_GizmoPassWritesTheSpriteSheetTheMeshReportAndScreenShots()
+	{
+		string previous = Directory.GetCurrentDirectory();
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "deathracers-" + Guid.NewGuid())).FullName;
+		Directory.SetCurrentDirectory(dir);
+		try
+		{
+			Color[] colors = { Color.red, Color.green, Color.blue, Color.white };
+			CreateSpriteSheet sheet = new GameObject("SpriteSheet").AddComponent<CreateSpriteSheet>();
+			sheet.tex = colors.Select(c => { Texture2D t = new Texture2D(64, 64); t.SetPixels(Enumerable.Repeat(c, 64 * 64).ToArray()); return t; }).ToArray();
+			sheet.Create = true;
+			DetailsOfMesh report = new GameObject("Report").AddComponent<DetailsOfMesh>();
+			report.Execute = true;
+			foreach (int n in new[] { 299, 300 })
+				new GameObject("Mesh" + n).AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[n], triangles = new[] { 0, 1, 2 } };
+			ScreenShotInEditor shot = new GameObject("Shot") { tag = "EditorOnly" }.AddComponent<ScreenShotInEditor>();
+			ScreenShotInEditor second = new GameObject("Second") { tag = "EditorOnly" }.AddComponent<ScreenShotInEditor>();
+			ScreenShotInEditor untagged = new GameObject("Untagged").AddComponent<ScreenShotInEditor>();
+			shot.takeScreenShot = true;
+			Host.DrawGizmos();
+
+			byte[] png = File.ReadAllBytes("FireSpriteSheet.png");
+			Assert.Equal(new byte[] { 0, 0, 0, 128, 0, 0, 0, 128 }, png.Skip(16).Take(8));
+			MemoryStream pixels = new MemoryStream();
+			new ZLibStream(new MemoryStream(png, 41, png.Length - 41 - 12 - 4), CompressionMode.Decompress).CopyTo(pixels);
+			byte[] raw = pixels.ToArray();
+			foreach (Color c in colors)
+				Assert.Equal(64 * 64, Enumerable.Range(0, 128 * 128).Count(p => raw[p / 128 + 1 + 4 * p] == (byte)(c.r * 255) && raw[p / 128 + 2 + 4 * p] == (byte)(c.g * 255) && raw[p / 128 + 3 + 4 * p] == (byte)(c.b * 255)));
+			Assert.False(sheet.Create);
+			File.Delete("FireSpriteSheet.png");
+			Host.DrawGizmos();
+			Assert.False(File.Exists("FireSpriteSheet.png"));
+
+			string text = File.ReadAllText("MeshVerticesData.txt");
+			Assert.Contains("Vertices Count :: 300, TrisCount : 3  of Mesh300\n", text);
+			Assert.DoesNotContain("Mesh299", text);
+			Assert.Equal("DetailsOfMesh", report.name);
+			Assert.Equal("EditorOnly", report.tag);
+			report.minVertices = 298;
+			report.Execute = true;
+			Host.DrawGizmos();
+			Assert.Contains("of Mesh299", File.ReadAllText("MeshVerticesData.txt"));
+
+			Assert.Single(Directory.GetFiles(dir, "Relection_*.png"));
+			Device.Frame();
+			Assert.Same(shot, ScreenShotInEditor.Instance);
+			Assert.False(second);
+			Assert.False(untagged.enabled);
+			Host.SetKey(KeyCode.Home, true);
+			Device.Frame();
+			Host.SetKey(KeyCode.Home, false);
+			Assert.Single(Directory.GetFiles(dir, "Tennis_*.png"));
+			NoExceptions();
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(previous);
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void J30_MaterialCameraAndNameToolsAndTheLowResolutionCopy()
+	{
+		Material a = new Material(Shader.Find("Old")), b = new Material(Shader.Find("Old"));
+		GameObject g = new GameObject("Tools");
+		g.AddComponent<MeshRenderer>().sharedMaterials = new[] { a, b };
+		g.AddComponent<ChangeAlMatShaders>();
+		g.AddComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
+		CameraDetails details = g.AddComponent<CameraDetails>();
+		GameObject other = new GameObject("Duplicate");
+		other.AddComponent<MeshRenderer>().sharedMaterial = a;
+		other.AddComponent<CreateDuplicateMaterials>().Execute = true;
+		ClickSoundHolder click = new GameObject("Sounds").AddComponent<ClickSoundHolder>();
+		Host.DrawGizmos();
+		Assert.Equal("PrileTec/_DeathRaceClone/MobileCustomLightMapGI", a.shader.name);
+		Assert.Equal("PrileTec/_DeathRaceClone/MobileCustomLightMapGI", b.shader.name);
+		Assert.NotSame(a, other.GetComponent<Renderer>().sharedMaterial);
+		a.shader = Shader.Find("Old");
+		Host.DrawGizmos();
+		Assert.Equal("Old", a.shader.name);
+		Assert.Equal("Depth", details.data);
+		Assert.Equal("ClickSoundHolder", click.name);
+
+		Camera reference = new GameObject("Reference").AddComponent<Camera>();
+		reference.backgroundColor = Color.red;
+		RecordRND record = new GameObject("Recorder").AddComponent<RecordRND>();
+		record.referenceCamera = reference;
+		Device.Run(0.1f);
+		Assert.False(record.GetComponent<Camera>().enabled);
+		Assert.Equal(128, record.output.width);
+		Assert.Equal(72, record.output.height);
+		Assert.Equal(Color.red, record.output.GetPixel(100, 50));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J31_CarPositionAndWeaponTextsRoundTrip()
+	{
+		string text = "Ann Lee\n7\nAnn$42\n1\n2\n3\n4\n0\nMachineGun}-0.6,0.3,1.25^Missile}0,0.4,-1^";
+		Cardata car = new Cardata(text);
+		Assert.Equal("Ann Lee 7 Ann$42 1 2 3 4 0", string.Join(" ", car.playerName, car.CarIndex, car.ID, car.Engine, car.Handling, car.Armor, car.PrimaryAmmo, car.SecondaryAmmo));
+		Assert.Equal(new[] { "MachineGun", "Missile" }, car.weaponData.Select(w => w.weaponName));
+		Assert.Equal(new Vector3(-0.6f, 0.3f, 1.25f), car.weaponData[0].weaponLocalPosition);
+		Assert.Equal(new Vector3(0, 0.4f, -1), car.weaponData[1].weaponLocalPosition);
+		Assert.Equal(text, car.ToStringFormat());
+
+		Cardata bare = car;
+		bare.weaponData = new WeaponData[0];
+		Assert.Null(new Cardata(bare.ToStringFormat()).weaponData);
+		CarDataEnvelope envelope = new CarDataEnvelope();
+		envelope._cardatas.Add(car);
+		envelope._cardatas.Add(bare);
+		Assert.Equal(envelope._cardatas.Select(c => c.ToStringFormat()), CarDataEnvelope.StringToObject(envelope.ToStringFormat())._cardatas.Select(c => c.ToStringFormat()));
+		Assert.Empty(CarDataEnvelope.StringToObject(new CarDataEnvelope().ToStringFormat())._cardatas);
+
+		PositionEulers sent = new PositionEulers(new Vector3(1.5f, -2.25f, 300.125f), new Vector3(0, 270.5f, 10), 42.75f);
+		PositionEulers got = PositionEulers.ObjectFromString(sent.ToStringFormat());
+		Assert.Equal(sent.Position, got.Position);
+		Assert.Equal(sent.Eulers, got.Eulers);
+		Assert.Equal(42.75f, got.Speed);
+	}
+
+	[Fact]
+	public void J31_SavedPrefsOutliveTheRunAndPacketsKeepTheirFields()
+	{
+		int number;
+		string text;
+		Assert.True(EncryptedPlayerPrefs.Prefs.GetInt("Missing", out number) && number == 0);
+		Assert.True(EncryptedPlayerPrefs.Prefs.GetString("MissingText", out text) && text == "");
+		EncryptedPlayerPrefs.Prefs.SetInt("AICar_2_EachProperty1_Engine", 3);
+		EncryptedPlayerPrefs.Prefs.SetString("LastCar", "car text");
+		EncryptedPlayerPrefs.Prefs.Save();
+		Host.Reset();
+		Assert.True(EncryptedPlayerPrefs.Prefs.GetInt("AICar_2_EachProperty1_Engine", out number) && number == 3);
+		Assert.True(EncryptedPlayerPrefs.Prefs.GetString("LastCar", out text) && text == "car text");
+
+		new GameObject("SDP").AddComponent<test_SDP>();
+		Device.Frame();
+		SerializeDataPacket packet = new SerializeDataPacket("GameData");
+		foreach (int value in new[] { 1, 2, 1 })
+			packet.AddDataToField("Temp", value);
+		packet.RemoveDataFromField("Temp", 1);
+		packet.RemoveDataFromField("Other", 1);
+		Assert.Equal(new object[] { 2, 1 }, packet.GetDataOfField("Temp"));
+		packet.ClearField("Temp");
+		Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => packet.GetDataOfField("Temp"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J32_WheelCarDemoDrivesItsWheelCollidersFromKeys()
+	{
+		GameObject car = new GameObject("DemoCar");
+		car.SetActive(false);
+		Rigidbody body = car.AddComponent<Rigidbody>();
+		GameObject wheels = new GameObject("WheelColliders");
+		wheels.transform.parent = car.transform;
+		foreach (string name in new[] { "F_L", "F_R", "R_L", "R_R" })
+			new GameObject(name).AddComponent<WheelCollider>().transform.parent = wheels.transform;
+		CarController controller = car.AddComponent<CarController>();
+		controller.MotorMax = 50;
+		car.SetActive(true);
+		Device.Frame();
+		Assert.Equal(new Vector3(0, -0.5f, 0.1f), body.centerOfMass);
+		Assert.Equal("500 500 0 0 0", Wheels(controller));
+		Host.SetKey(KeyCode.S, true);
+		Host.SetKey(KeyCode.A, true);
+		Device.Frame();
+		Assert.Equal("-500 -500 0 -20 -20", Wheels(controller));
+		Host.SetKey(KeyCode.S, false);
+		Host.SetKey(KeyCode.A, false);
+		Host.SetKey(KeyCode.D, true);
+		Device.Frame();
+		Assert.Equal("500 500 0 20 20", Wheels(controller));
+		NoExceptions();
+	}
+
+	static string Wheels(CarController c)
+	{
+		return string.Join(" ", c.R_L.motorTorque, c.R_R.motorTorque, c.F_L.motorTorque, c.F_L.steerAngle, c.F_R.steerAngle);
+	}
+
+	[Fact]
+	public void J33_AdvertisementManagerLogsItsStart()
+	{
+		new GameObject("AdvertisementManager").AddComponent<AdvertisementManager>();
+		Assert.DoesNotContain("Unity Calling Start", Host.Log);
+		Device.Frame();
+		Assert.Single(Host.Log, "Unity Calling Start");
 		NoExceptions();
 	}
 }
