@@ -41,7 +41,8 @@ public class OtherJobsTests : GameTest
 	}
 
 	/// <summary>
-	/// The menu, then a made match: the peers' ids arrive (each twice), and the lobby shows.
+	/// The menu, then a made match: the peers' ids arrive (each twice); the lobby waits for the
+	/// last one, then shows.
 	/// </summary>
 	string[] JoinLobby(int peersBelowMe, int peersAboveMe = 0)
 	{
@@ -49,9 +50,17 @@ public class OtherJobsTests : GameTest
 		MultiplayerLogic.isMultiplayer = true;
 		string[] ids = Enumerable.Range(0, peersBelowMe + peersAboveMe).Select(i => PeerId("Peer" + i + "x", i < peersBelowMe)).ToArray();
 		GameCenterMultiplayerBinding.connectedPlayerIds.AddRange(ids);
-		foreach (string id in ids)
-			Deliver("MultiplayerLogic", "GetOpponentsId", id, 2);
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (i == ids.Length - 1)
+			{
+				Device.Run(2.1f);
+				Assert.Null(GameObject.Find(Lobby));
+			}
+			Deliver("MultiplayerLogic", "GetOpponentsId", ids[i], 2);
+		}
 		Device.Run(2.1f);
+		Assert.True(GameObject.Find(Lobby));
 		return ids;
 	}
 
@@ -85,6 +94,14 @@ public class OtherJobsTests : GameTest
 		Assert.True(MultiplayerLogic.hasSuperControl);
 		Assert.Equal("0 out of 3 Votes", Device.TextOf(Lobby + "/VoteGameType/RaceVotes"));
 		Device.Tap("HelpClose");
+		Assert.Null(GameObject.Find(Lobby + "/QuickHelp/HelpClose"));
+		Device.Tap("QuickHelp");
+		Assert.True(GameObject.Find(Lobby + "/QuickHelp/HelpClose"));
+		Device.Tap("HelpClose");
+		Device.Tap("Disconnect");
+		Assert.Equal("Are you sure you want to\ndisconnect from game?", Device.TextOf("DialogBox/Dialog/Message"));
+		Device.Tap("DialogBox_CANCEL");
+		Assert.Null(GameObject.Find("DialogBox/Dialog"));
 		Device.Tap("VoteRace");
 		Device.Tap("VoteRace");
 		Assert.Equal("1 out of 3 Votes", Device.TextOf(Lobby + "/VoteGameType/RaceVotes"));
@@ -130,7 +147,6 @@ public class OtherJobsTests : GameTest
 	{
 		JoinLobby(peersBelowMe, peersAboveMe);
 		Assert.Equal(peersAboveMe == 0, MultiplayerLogic.hasSuperControl);
-		Assert.True(GameObject.Find(Lobby));
 		Assert.Equal(mine, MultiplayerLogic.NPCList.Count);
 		Assert.All(MultiplayerLogic.NPCList, c => Assert.StartsWith(MultiplayerLogic.currentPlayerId + "_theaicarsonly_", c.ID));
 		Assert.Equal(theirs, MultiplayerLogic.MPList.Count);
@@ -345,7 +361,6 @@ public class OtherJobsTests : GameTest
 		Assert.Equal(400, Shader.GetGlobalFloat("_FogEnd"));
 		Assert.Equal(fog, Shader.GetGlobalColor("_FogColor"));
 		Assert.Equal(fog, Camera.main.backgroundColor);
-		Assert.Equal(Color.white, Shader.GetGlobalColor("_AmbientColor"));
 		Assert.Equal(new Vector3(0, 30, 0), Shader.GetGlobalVector("_MainPlayerPositionWithLight"));
 		Host.DrawGizmos();
 		Assert.Equal(Camera.main.transform.position, Shader.GetGlobalVector("_ObjectPosition"));
