@@ -529,6 +529,9 @@ public class CarControllerv2NPC : CarControllerv2Parent
 		speedOfMovement += Time.deltaTime * carProperties.acceleration*TimeExtended.timeScale[0];
 		if(speedOfMovement > tamperedTopSpeed)
 			speedOfMovement = tamperedTopSpeed;
+		// A top speed lowered after the start, as the boss's, holds as well.
+		if(speedOfMovement > carProperties.topSpeed)
+			speedOfMovement = carProperties.topSpeed;
 
 	}
 

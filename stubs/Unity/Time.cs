@@ -27,7 +27,7 @@ namespace UnityEngine
 			deltaTime = 0;
 			unscaledDeltaTime = 0;
 			timeScale = 1f;
-			frameCount = 0;
+			// frameCount goes on: the game's statics outlive a reset and must not see a frame number again.
 		}
 	}
 }
