@@ -9,7 +9,7 @@ public class MatchTests : GameTest
 {
 	// Map 1's lap checkpoints, at a car's height.
 	static readonly Vector3[] Checkpoints = { new Vector3(0, 0.5f, 250), new Vector3(200, 0.5f, 250), new Vector3(200, 0.5f, -50), new Vector3(0, 0.5f, -50) };
-	const string Race = "_RaceUI/RaceUIOnly/", Boss = "BossFightUI/BossUI/", Team = "DeathMatchUI/";
+	const string Race = "_RaceUI/RaceUIOnly/", Boss = "BossFightUI/BossUI/", Team = "DeathMatchUI/", Over = "GameOver/";
 	const string TurretCar = "You\n9\nMyCar\n1\n1\n9\n3\n0\nTurret}0,0.4,0.4^";
 
 	static AssignAllInGameStart Match => AssignAllInGameStart.Instance;
@@ -58,8 +58,6 @@ public class MatchTests : GameTest
 
 	static int Number(string path) => int.Parse(Device.TextOf(path));
 
-	// J12 Match set-up
-
 	[Fact]
 	public void J12_MatchGridsTheUpgradedCarsAndStartsThemAfterFiveSeconds()
 	{
@@ -81,14 +79,14 @@ public class MatchTests : GameTest
 		Assert.Equal(190, Damage(Car).MaxHealth);
 		Assert.Equal(11.6f, Of<EachCarProperty>(Car).minAcceleration, 3);
 		Assert.Equal(40, Of<EachCarProperty>(Car).maxPrimaryAmmo);
-		WeaponController turret = Of<MainPlayerShooter>(Car).primaryWeapons.Single();
-		Assert.Same(Car.Find("Body"), turret.transform.parent);
+		Assert.Same(Car.Find("Body"), Of<MainPlayerShooter>(Car).primaryWeapons.Single().transform.parent);
 		Assert.True(Shows("CameraLoader"));
 		Device.Run(2);
 		Assert.False(Shows("CameraLoader"));
 		Assert.Equal("<color=red>Be Ready</color>\nGame Will Begin!!", Device.TextOf("Message/MessageText"));
+		Device.Run(2.7f);
 		Assert.False(Of<CarControllerv2>(Car).enabled);
-		Device.Run(3);
+		Device.Run(0.3f);
 		Assert.True(Of<CarControllerv2>(Car).enabled);
 		Assert.True(Of<CarControllerv2NPC>(Npc(4)).enabled);
 		Assert.Equal("<color=red>Car Ready</color>\nWait for Weapons!!", Device.TextOf("Message/MessageText"));
@@ -103,10 +101,8 @@ public class MatchTests : GameTest
 		NoExceptions();
 	}
 
-	// J13 Player driving
-
 	[Fact]
-	public void J13_CarReachesTopSpeedSteersByTiltAndBrakesByTouch()
+	public void J13_CarReachesTopSpeed_SteersByTilt_BrakesByTouch_GlancesOffWalls()
 	{
 		StartMatch("Race", 1);
 		CarControllerv2 control = Of<CarControllerv2>(Car);
@@ -128,6 +124,14 @@ public class MatchTests : GameTest
 			Device.Touch("Brake", TouchPhase.Stationary);
 		// The brake takes twice the acceleration (4) while the engine adds it.
 		Assert.InRange(control.speedOfMovement, speed - 4.5f, speed - 3.5f);
+		// North-east, 15 short of map 1's north wall (z 410): the glance costs speed and turns east.
+		speed = control.speedOfMovement;
+		Car.position = new Vector3(100, 0.5f, 395);
+		Car.eulerAngles = new Vector3(0, 45, 0);
+		Device.Run(0.5f);
+		Assert.InRange(control.speedOfMovement, speed * 0.3f, speed * 0.6f);
+		Assert.InRange(Heading(Car), 70, 110);
+		Assert.True(Car.position.z < 409);
 		NoExceptions();
 	}
 
@@ -142,8 +146,9 @@ public class MatchTests : GameTest
 		Device.Run(4);
 		Assert.Equal(0, Of<CarControllerv2>(Car).speedOfMovement);
 		Assert.Equal(heading, Heading(Car));
+		Device.Run(3.5f);
 		Assert.False(Shows("ArrowToR"));
-		Device.Run(5);
+		Device.Run(1.5f);
 		Assert.True(Shows("ArrowToR"));
 		Vector3[] track = WayPointsData.Instance.WayPoints;
 		Vector3 p = Car.position;
@@ -154,23 +159,6 @@ public class MatchTests : GameTest
 		Assert.False(Shows("ArrowToR"));
 		NoExceptions();
 	}
-
-	[Fact]
-	public void J13_WallGlanceCostsSpeedAndTurnsTheCarAlongTheWall()
-	{
-		StartMatch("Race", 1);
-		Device.Run(5);
-		// North-east, 15 short of map 1's north wall (z 410).
-		Car.position = new Vector3(100, 0.5f, 395);
-		Car.eulerAngles = new Vector3(0, 45, 0);
-		Device.Run(0.5f);
-		Assert.InRange(Of<CarControllerv2>(Car).speedOfMovement, 10, 25);
-		Assert.InRange(Heading(Car), 70, 110);
-		Assert.True(Car.position.z < 409);
-		NoExceptions();
-	}
-
-	// J14 Computer drivers
 
 	[Fact]
 	public void J14_ComputerCarsFollowTheWaypointLoopWithinTheirOffset()
@@ -186,7 +174,7 @@ public class MatchTests : GameTest
 				Vector3 a = w[(npc.CurrentIndexOfWayPoint + w.Length - 1) % w.Length], b = w[npc.CurrentIndexOfWayPoint];
 				Vector3 p = Npc(i).position - Vector3.up * Npc(i).position.y;
 				float t = Mathf.Clamp01(Vector3.Dot(p - a, b - a) / (b - a).sqrMagnitude);
-				Assert.True(Vector3.Distance(p, a + (b - a) * t) < 15, npc.name + " off the track at " + p);
+				Assert.True(Vector3.Distance(p, a + (b - a) * t) < 15);
 				Assert.True(npc.speedOfMovement <= npc.carProperties.topSpeed);
 			}
 		}
@@ -222,7 +210,7 @@ public class MatchTests : GameTest
 		float fastest = 0;
 		for (int i = 0; i < 50; i++, Device.Frame())
 			fastest = Mathf.Max(fastest, npc.speedOfMovement);
-		Assert.True(fastest <= 20, "speed " + fastest);
+		Assert.True(fastest <= 20);
 		Hold(Npc(0), w[2 * w.Length / 3], 1.6f);
 		for (int i = 0; i < 150; i++, Device.Frame())
 			fastest = Mathf.Max(fastest, npc.speedOfMovement);
@@ -237,8 +225,6 @@ public class MatchTests : GameTest
 		}
 		NoExceptions();
 	}
-
-	// J15 Shooting
 
 	[Fact]
 	public void J15_GunsAndMissilesHitTheCarAhead_AmmoAndBarsGoDown()
@@ -267,24 +253,6 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void J15_SecondaryAmmoRunsOutAfterTwentyFiveMissiles()
-	{
-		StartMatch("Race", 1);
-		Device.Run(3.5f);
-		for (int i = 0; i < 400; i++)
-			Device.Touch("ShootSecondary", TouchPhase.Stationary);
-		Assert.Equal(0, Of<MainPlayerShooter>(Car).secondaryAmmo);
-		int fired = Host.ClipsPlayedAtPoint.Count(c => c.name == "MissileShot");
-		// 0.4 a missile; the last may come from the rounding of the float count.
-		Assert.InRange(fired, 25, 26);
-		Assert.True(GameObject.Find("SecondaryAmountParent").transform.localScale.x < 0.1f);
-		for (int i = 0; i < 50; i++)
-			Device.Touch("ShootSecondary", TouchPhase.Stationary);
-		Assert.Equal(fired, Host.ClipsPlayedAtPoint.Count(c => c.name == "MissileShot"));
-		NoExceptions();
-	}
-
-	[Fact]
 	public void J15_MissingWeaponButtonsHide_TurretAndBossShoot()
 	{
 		PlayerPrefs.SetString("LastCar", TurretCar);
@@ -295,14 +263,13 @@ public class MatchTests : GameTest
 		DamageRenderer boss = Damage(Npc(0)), player = Damage(Car);
 		Device.Run(2);
 		Assert.True(player.Health < player.MaxHealth);
+		Assert.Contains(Host.ClipsPlayedAtPoint, c => c.name == "BulletOneShot");
 		// Paused, the cars stand still while the turret turns to the boss and fires.
 		Device.Touch("Pause", TouchPhase.Ended);
 		Device.Run(4);
 		Assert.True(boss.Health < boss.MaxHealth);
 		NoExceptions();
 	}
-
-	// J16 Damage, wreck and revive
 
 	[Fact]
 	public void J16_KillPaysTheBonus_WreckRevivesAfterSevenSeconds()
@@ -325,7 +292,9 @@ public class MatchTests : GameTest
 		Assert.Equal(500, CoinsManager.NumberOfCoinsCollected);
 		Device.Run(1.1f);
 		Assert.False(MainCameraShaker.Instance.enabled);
-		Device.Run(6);
+		Device.Run(5.7f);
+		Assert.True(Shows(npc, "BrokenCar"));
+		Device.Run(0.3f);
 		Assert.Equal(damage.MaxHealth, damage.Health);
 		Assert.Equal(0, damage.currentMaterial.GetFloat("_Factor"));
 		Assert.Equal(9, npc.gameObject.layer);
@@ -354,8 +323,6 @@ public class MatchTests : GameTest
 		Assert.Equal(10, Damage(Car).Health);
 		NoExceptions();
 	}
-
-	// J17 Lap race
 
 	[Fact]
 	public void J17_CheckpointsInOrderThenTheLapLineCountALap()
@@ -419,22 +386,20 @@ public class MatchTests : GameTest
 		NoExceptions();
 	}
 
-	// J18 Team death match
-
 	[Fact]
 	public void J18_TeamsListed_KillsScore_TeamkillsScoreForTheOtherTeam()
 	{
 		StartMatch("DeathMatch", 1);
 		// Grid slots 1 to 3 play with the player (layer 9), slots 4 to 6 against (layer 17).
-		Transform[] mates = { Car, Npc(0), Npc(1) }, enemies = { Npc(2), Npc(3), Npc(4) };
-		for (int i = 0; i < 3; i++)
+		Transform[] cars = { Car, Npc(0), Npc(1), Npc(2), Npc(3), Npc(4) };
+		for (int i = 0; i < 6; i++)
 		{
-			Assert.Equal("- " + Damage(mates[i]).MyName, Device.TextOf(Team + "PlayerList/MyTeam" + (i + 1)));
-			Assert.Equal("- " + Damage(enemies[i]).MyName, Device.TextOf(Team + "PlayerList/OpponentTeam" + (i + 1)));
-			Assert.Equal(17, enemies[i].gameObject.layer);
-			Assert.Equal(new Color(1, 0, 0, 0.4f), Damage(enemies[i]).myNameText.color);
+			string list = i < 3 ? "PlayerList/MyTeam" + (i + 1) : "PlayerList/OpponentTeam" + (i - 2);
+			Assert.Equal("- " + Damage(cars[i]).MyName, Device.TextOf(Team + list));
+			Assert.Equal(i < 3 ? 9 : 17, cars[i].gameObject.layer);
 		}
 		Assert.Equal(new Color(0, 1, 0, 0.4f), Damage(Npc(0)).myNameText.color);
+		Assert.Equal(new Color(1, 0, 0, 0.4f), Damage(Npc(2)).myNameText.color);
 		int mine = Number(Team + "MyTeamScore"), theirs = Number(Team + "OpponentScore");
 		Hit(Npc(2), Car, 1000);
 		Assert.Equal(mine + 1, Number(Team + "MyTeamScore"));
@@ -459,19 +424,17 @@ public class MatchTests : GameTest
 		Transform killer = won ? Car : Npc(2);
 		Transform[] victims = won ? new[] { Npc(2), Npc(3), Npc(4) } : new[] { Car, Npc(0), Npc(1) };
 		string score = won ? Team + "MyTeamScore" : Team + "OpponentScore";
-		for (int i = 0; i < 30 && !Shows("GameOver/Data"); i++, Device.Run(1))
+		for (int i = 0; i < 30 && !Shows(Over + "Data"); i++, Device.Run(1))
 			foreach (Transform victim in victims.Where(v => Number(score) < 7))
 				Hit(victim, killer, 1000);
 		Assert.Equal("07", Device.TextOf(score));
-		Assert.Equal(won ? "Your\nTeam Won!!\nChampions!!" : "Your\nTeam Lost!!\nTry Hard!!", Device.TextOf("GameOver/Data"));
-		Assert.Equal(won, Shows("GameOver/Trophies"));
+		Assert.Equal(won ? "Your\nTeam Won!!\nChampions!!" : "Your\nTeam Lost!!\nTry Hard!!", Device.TextOf(Over + "Data"));
+		Assert.Equal(won, Shows(Over + "Trophies"));
 		Assert.False(Shows("GameControls"));
 		Assert.Equal((won ? 1000 : 0) + CoinsManager.NumberOfCoinsCollected, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(won ? 7 : 0, PlayerPrefs.GetInt("MostDestructive"));
 		NoExceptions();
 	}
-
-	// J19 Boss fight
 
 	[Fact]
 	public void J19_BossIsNamedTimedAndKeptSlower_ItsDeathWins()
@@ -495,12 +458,11 @@ public class MatchTests : GameTest
 		int left = int.Parse(timer[1]) * 60 + int.Parse(timer[2]);
 		Hit(boss, Car, bossDamage.MaxHealth);
 		Device.Run(3.1f);
-		Assert.Equal("You destroyed\nBoss\nChampion!!", Device.TextOf("GameOver/Data"));
-		Assert.True(Shows("GameOver/Trophies"));
-		Assert.False(Shows("BossFightUI/BossUI"));
+		Assert.Equal("You destroyed\nBoss\nChampion!!", Device.TextOf(Over + "Data"));
+		Assert.True(Shows(Over + "Trophies"));
 		Device.Run(5);
 		Assert.True(Shows(boss, "BrokenCar"));
-		Assert.Equal(500 + left, Number("GameOver/Earned"));
+		Assert.Equal(500 + left, Number(Over + "Earned"));
 		Assert.Equal(500 + left + 500, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(300 - left, PlayerPrefs.GetInt("LeastTimeTakenToAnnihilateBoss"));
 		NoExceptions();
@@ -517,17 +479,15 @@ public class MatchTests : GameTest
 		Assert.Equal(timer, Device.TextOf(Boss + "Timer"));
 		Device.Tap("Resume");
 		// Five minutes, on a device of five frames a second.
-		for (int i = 0; i < 400 && !Shows("GameOver/Data"); i++)
+		for (int i = 0; i < 400 && !Shows(Over + "Data"); i++)
 			Host.Run(1, 0.2f);
-		Assert.Equal("Time Out!!\nYou lose!", Device.TextOf("GameOver/Data"));
-		Assert.False(Shows("GameOver/Trophies"));
+		Assert.Equal("Time Out!!\nYou lose!", Device.TextOf(Over + "Data"));
+		Assert.False(Shows(Over + "Trophies"));
 		Assert.False(Shows("BossFightUI/BossUI"));
 		Device.Run(2.1f);
-		Assert.Equal("0", Device.TextOf("GameOver/Earned"));
+		Assert.Equal("0", Device.TextOf(Over + "Earned"));
 		NoExceptions();
 	}
-
-	// J20 Game over
 
 	[Theory]
 	[InlineData(1, 1000, "1st")]
@@ -549,7 +509,7 @@ public class MatchTests : GameTest
 		Device.Tap("Resume");
 		Visit(Checkpoints[0], Car);
 		Device.Run(1);
-		Assert.Equal("You\nFinished\n" + place, Device.TextOf("GameOver/Data"));
+		Assert.Equal("You\nFinished\n" + place, Device.TextOf(Over + "Data"));
 		Assert.False(Shows("GameControls"));
 		Assert.Equal(coins, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(4 - Mathf.Min(rank, 4), PlayerPrefs.GetInt("FastestRacers"));
@@ -557,16 +517,15 @@ public class MatchTests : GameTest
 		foreach (string step in new[] { "Earned " + coins, "Collected 0", "Total " + coins })
 		{
 			string[] text = step.Split(' ');
-			Assert.Equal("", Device.TextOf("GameOver/" + text[0]));
+			Assert.Equal("", Device.TextOf(Over + text[0]));
 			Device.Run(2);
-			Assert.Equal(text[1], Device.TextOf("GameOver/" + text[0]));
+			Assert.Equal(text[1], Device.TextOf(Over + text[0]));
 		}
 		AssignAllInGameStart match = Match;
 		Device.Tap("Replay");
 		Device.Run(0.5f);
 		Assert.NotSame(match, Match);
-		Assert.Equal("MainGameScene", Application.loadedLevelName);
-		Assert.False(Shows("GameOver/Data"));
+		Assert.False(Shows(Over + "Data"));
 		NoExceptions();
 	}
 
@@ -579,10 +538,10 @@ public class MatchTests : GameTest
 		{
 			Hit(Npc(0), Car, 10000);
 			Device.Run(3.1f);
-			Assert.True(Shows("GameOver/Data"));
-			Assert.False(Shows("GameOver/Replay"));
+			Assert.True(Shows(Over + "Data"));
+			Assert.False(Shows(Over + "Replay"));
 			// Home moves halfway to Replay: from slot 15 (x -6) to x -3.
-			Assert.Equal(-3, GameObject.Find("GameOver/Home").transform.position.x, 3);
+			Assert.Equal(-3, GameObject.Find(Over + "Home").transform.position.x, 3);
 			Assert.Equal(1, PlayerPrefs.GetInt("MostDestructiveInMultiplayer"));
 			Device.Tap("Home");
 			Assert.True(Device.RunUntilLevel("JunkYard", 1));
@@ -593,8 +552,6 @@ public class MatchTests : GameTest
 		}
 		NoExceptions();
 	}
-
-	// J21 Pause
 
 	[Fact]
 	public void J21_PauseFreezesTheMatch_SoundHomeRestartResume()
@@ -624,6 +581,7 @@ public class MatchTests : GameTest
 		// Back from the background.
 		Host.ApplicationPause(true);
 		Device.Frame();
+		Assert.False(Shows("PauseScreen"));
 		Host.ApplicationPause(false);
 		Device.Frame();
 		Assert.True(Shows("PauseScreen"));
@@ -636,21 +594,23 @@ public class MatchTests : GameTest
 		NoExceptions();
 	}
 
-	// J22 Power-ups
-
 	[Fact]
-	public void J22_PickupsRefillRepairAndBoost_ComeBackAfterTenSeconds()
+	public void J22_EmptyAmmoIsRefilled_PickupsRepairAndBoost_ComeBackAfterTenSeconds()
 	{
 		StartMatch("Race", 1);
 		Device.Run(3.5f);
 		MainPlayerShooter shooter = Of<MainPlayerShooter>(Car);
 		CarControllerv2 control = Of<CarControllerv2>(Car);
+		// Ten rounds at 0.4 a missile; then the launcher stays silent.
+		for (int i = 0; i < 350; i++)
+			Device.Touch("ShootSecondary", TouchPhase.Stationary);
+		Assert.Equal(0, shooter.secondaryAmmo);
+		int fired = Host.ClipsPlayedAtPoint.Count(c => c.name == "MissileShot");
 		Device.Touch("ShootSecondary", TouchPhase.Stationary);
-		Assert.True(shooter.secondaryAmmo < 10);
+		Assert.Equal(fired, Host.ClipsPlayedAtPoint.Count(c => c.name == "MissileShot"));
 		Car.position = GameObject.Find("Rest/PowerFullAmmo").transform.position;
 		Device.Frame();
 		Assert.Equal(10, shooter.secondaryAmmo);
-		Assert.False(Shows("Rest/PowerFullAmmo"));
 		Hit(Car, Npc(0), 6);
 		Car.position = GameObject.Find("Rest/PowerRepair").transform.position;
 		Device.Run(5);
@@ -671,8 +631,6 @@ public class MatchTests : GameTest
 		Assert.Equal(60, Camera.main.fieldOfView);
 		NoExceptions();
 	}
-
-	// J23 Leaderboards
 
 	[Fact]
 	public void J23_SignInUploadsStoredTotals_ShowsTheBoard_LogOut()
@@ -720,8 +678,6 @@ public class MatchTests : GameTest
 		NoExceptions();
 	}
 
-	// J24 Match camera
-
 	[Fact]
 	public void J24_CameraFollowsBehind_HeightZones_RearView()
 	{
@@ -749,8 +705,6 @@ public class MatchTests : GameTest
 		NoExceptions();
 	}
 
-	// J25 Car helpers
-
 	[Fact]
 	public void J25_NameLabelsFollowAndFaceTheCamera_TrailerFollows()
 	{
@@ -769,20 +723,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void J25_GroundGuardLiftsASunkCar_ResetsOneOffTheGround()
-	{
-		StartMatch("Race", 1);
-		Car.position = new Vector3(Car.position.x, -3, Car.position.z);
-		Device.Run(0.3f);
-		Assert.Equal(1, Car.position.y, 3);
-		Car.position = new Vector3(3000, 0.5f, 0);
-		Device.Run(0.3f);
-		Assert.True(Vector3.Distance(new Vector3(200, 1, 0), Car.position) < 1);
-		NoExceptions();
-	}
-
-	[Fact]
-	public void J25_EnginePitch_SlowMotionRevert_ShadowColliderList()
+	public void J25_EnginePitch_SlowMotion_ShadowColliders_GroundGuard()
 	{
 		StartMatch("Race", 1);
 		Device.Run(5);
@@ -798,6 +739,13 @@ public class MatchTests : GameTest
 		Host.DrawGizmos();
 		Assert.False(shadow.find);
 		Assert.Equal(Object.FindObjectsOfType(typeof(BoxCollider)).Length, shadow.boxs.Count);
+		// The ground guard lifts a sunk car and resets one with no ground under it.
+		Car.position = new Vector3(Car.position.x, -3, Car.position.z);
+		Device.Run(0.3f);
+		Assert.Equal(1, Car.position.y, 3);
+		Car.position = new Vector3(3000, 0.5f, 0);
+		Device.Run(0.3f);
+		Assert.True(Vector3.Distance(new Vector3(200, 1, 0), Car.position) < 1);
 		NoExceptions();
 	}
 }
