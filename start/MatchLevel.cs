@@ -1,6 +1,5 @@
 // The match levels (maps 1 to 3): the track read from the map's data files, the car prefabs, the
 // cameras, the match's UI and the game's match-wide objects.
-using System.Collections.Generic;
 using UnityEngine;
 using static StartProgram.SceneKit;
 
@@ -17,10 +16,12 @@ namespace StartProgram
 		static void BuildMatch(int map)
 		{
 			Begin();
-			TextAsset wayPointFile = DataFile("Map" + map + "_WayPoints.txt");
-			Vector3[] track = ReadPoints(wayPointFile.text);
 			// First, so that its Instance is there when the match's UIs start.
 			AssignAllInGameStart assign = Root("AssignAllInGameStart", Vector3.zero).AddComponent<AssignAllInGameStart>();
+			WayPointsData wayPoints = Root("WayPointsData", Vector3.zero).AddComponent<WayPointsData>();
+			wayPoints.WayPointDataFile = DataFile("Map" + map + "_WayPoints.txt");
+			// The track's points place the ground, the walls and the zones along it.
+			Vector3[] track = wayPoints.StringToVectorArray(wayPoints.WayPointDataFile.text);
 
 			Root("TimeExtended", Vector3.zero).AddComponent<TimeExtended>();
 			Root("TimeSpeedManager", Vector3.zero).AddComponent<TimeSpeedManager>();
@@ -38,7 +39,6 @@ namespace StartProgram
 			sounds.hitSounds = new AudioClip[] { Clip("Hit1"), Clip("Hit2") };
 			Root("AICarsData", Vector3.zero).AddComponent<AICarsData>();
 			Root("FrictionCurve", Vector3.zero).AddComponent<FrictionCurve>().dotProductToFrictionCurve = AnimationCurve.Linear(0, 0.1f, 1, 0.8f);
-			Root("WayPointsData", Vector3.zero).AddComponent<WayPointsData>().WayPointDataFile = wayPointFile;
 			DetectLapChecker laps = Root("DetectLapChecker", Vector3.zero).AddComponent<DetectLapChecker>();
 			laps.Map1_LapData = DataFile("Map1_LapData.txt");
 			laps.Map2_LapData = DataFile("Map2_LapData.txt");
@@ -126,19 +126,6 @@ namespace StartProgram
 			for (int i = 0; i < NumberOfCarPrefabs; i++)
 				assign.CarPrefabs[i] = CarPrefab(i, finalExplosion);
 			End();
-		}
-
-		public static Vector3[] ReadPoints(string text)
-		{
-			List<Vector3> points = new List<Vector3>();
-			foreach (string line in text.Split('\n'))
-			{
-				if (line.Length == 0)
-					continue;
-				string[] xyz = line.Split(',');
-				points.Add(new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2])));
-			}
-			return points.ToArray();
 		}
 
 		/// <summary>
