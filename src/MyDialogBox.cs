@@ -36,7 +36,7 @@ public class MyDialogBox : UIScreen
 
 	public void Show(string title, string message, string okButtonText, string cancelButtonText, MonoBehaviour _target, string _okMethod)
 	{
-		Open(title, message, okButtonText, _target, _okMethod, null);
+		Open(title, message, okButtonText, _target, _okMethod);
 		cancelText.text = cancelButtonText;
 		cancelButton.SetActive(true);
 	}
@@ -54,17 +54,17 @@ public class MyDialogBox : UIScreen
 	/// </summary>
 	public void ShowSingle(string title, string message, string okButtonText, MonoBehaviour _target, string _okMethod)
 	{
-		Open(title, message, okButtonText, _target, _okMethod, null);
+		Open(title, message, okButtonText, _target, _okMethod);
 	}
 
-	void Open(string title, string message, string okButtonText, MonoBehaviour _target, string _okMethod, string _neverMethod)
+	void Open(string title, string message, string okButtonText, MonoBehaviour _target, string _okMethod)
 	{
 		titleText.text = title;
 		messageText.text = message;
 		okText.text = okButtonText;
 		target = _target;
 		okMethod = _okMethod;
-		neverMethod = _neverMethod;
+		neverMethod = null;
 		cancelButton.SetActive(false);
 		neverButton.SetActive(false);
 		dialog.SetActive(true);
