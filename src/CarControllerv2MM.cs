@@ -129,13 +129,10 @@ public class CarControllerv2MM : CarControllerv2Parent {
 		
 		CarSoundManipulation.Pitch(GetComponent<AudioSource>(), speedOfMovement);
 		
-		// Moves towards the last received position at the received speed; the step is not clamped,
-		// so it can pass the target and move back.
-		Vector3 vectorDiff = TargetLocation - myTransform.position;
-		
+		// Moves towards the last received position at the received speed and stops there.
 		// Off-screen cars are not interpolated; ReceivePositionRotation snaps them instead.
 		if(isMeVisible){
-			myTransform.Translate(vectorDiff.normalized * Speed * Time.deltaTime * TimeExtended.timeScale[0], Space.World);
+			myTransform.position = Vector3.MoveTowards(myTransform.position, TargetLocation, Speed * Time.deltaTime * TimeExtended.timeScale[0]);
 			
 			myTransform.rotation = Quaternion.Lerp(myTransform.rotation, Quaternion.Euler(TargetEulers), Time.deltaTime * 5 * TimeExtended.timeScale[0]);
 		}

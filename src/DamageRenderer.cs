@@ -150,6 +150,9 @@ public class DamageRenderer : MonoBehaviour
 
 		// Delayed so MaxHealth, which the inverse depends on, is set before it is used.
 		Invoke("PostInit",0.1f);
+		// The cars this device drives send their poses to their copies on the peers.
+		if(MultiplayerLogic.isMultiplayer && !isMP)
+			Invoke("SendPositionEulers", 0.2f);
 
 		if(Multiplayer_Client.gametype == 0)
 			Invoke ("CheckLapTrigger", Random.Range(0.1f, 0.5f));
@@ -351,6 +354,8 @@ public class DamageRenderer : MonoBehaviour
 			{
 				hitAudioSource.PlayOneShot(Blast);
 				AssignAllInGameStart.Instance.SomeCarDestroyedBySome(attacFrom,gameObject);
+				if(MultiplayerLogic.isMultiplayer)
+					GameCenterMultiplayerBinding.sendMessageToAllPeers(carIdIfMultiplayer, "MultiplayerShouldBlast", d.attackerId, true);
 				// The wreck is moved to layer 12 until Revive restores the saved layer.
 				gameObject.layer = 12;
 				if (isMainPlayer)
@@ -440,6 +445,13 @@ public class DamageRenderer : MonoBehaviour
 	{
 	}
 
+	void SendPositionEulers()
+	{
+		CarControllerv2Parent cntrl = isMainPlayer ? (CarControllerv2Parent)mainCarCntrl : carCntrol;
+		GameCenterMultiplayerBinding.sendMessageToAllPeers(carIdIfMultiplayer, "ReceivePositionRotation", new PositionEulers(myTransform.position, myTransform.eulerAngles, cntrl.speedOfMovement).ToStringFormat(), false);
+		Invoke("SendPositionEulers", 0.2f);
+	}
+
 	void CreateExplosion()
 	{
 		// Pool index 3 supplies the explosion effect object.
@@ -478,6 +490,8 @@ public class DamageRenderer : MonoBehaviour
 		}
 		gameObject.layer = MyLayer;
         death_Method_Called = false;
+		if(MultiplayerLogic.isMultiplayer && !isMP)
+			GameCenterMultiplayerBinding.sendMessageToAllPeers(carIdIfMultiplayer, "MultiplayerShouldRevive", null, true);
 		if(isMainPlayer)
 		{
 			AssignAllInGameStart.Instance.smtFollow.enabled = true;

@@ -60,11 +60,15 @@ public class GameModeSelectionScreen : UIScreen {
 		ShopScreen.Instance.Invoke("Action_unlockmultiplayer",0);
 	}
     void Action_MultiPlayer() {
-		// Only the locked case is handled here; with multiplayer owned this action does nothing.
+		// Locked, it offers the unlock; owned, this device waits for the match and sends its id.
 		if(!ShopScreen.inApp.hasMultiplayer){
 			MyDialogBox.Instance.Show("Alert !!", "Do you want to unlock multiplayer?", "Yes", "NO", this, "Action_unlockmultiplayer");
 			return;
 		}
+		MultiplayerLogic.isMultiplayer = true;
+		Singleton.Instance.WaitMessageObject.SetActive(true);
+		AIS.InputX.enabled = false;
+		MultiplayerLogic.Instance.Invoke("SendMyId", 0);
     }
 
 }

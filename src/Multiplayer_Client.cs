@@ -550,6 +550,7 @@ public class Multiplayer_Client : UIScreen
 		PlayerConnectedHeadLine.text = "Players Connected " + numberOfPlayersConnected + " out of " + numberOfPlayers;
 		
 		MultiplayerLogic.Instance.CallWhenReady();
+		GameCenterMultiplayerBinding.sendMessageToAllPeers(this.name, "Remote_ImReady", MultiplayerLogic.playerName, true);
 		
 		CheckIfAllReady();
 	}
@@ -604,6 +605,8 @@ public class Multiplayer_Client : UIScreen
 	
 	void Actual_Disconnect()
 	{
+		GameCenterMultiplayerBinding.disconnectFromMatch();
+		LoadingScreen.LoadLevel("JunkYard");
 	}
 
 	void Action_DialogBox_CANCEL()

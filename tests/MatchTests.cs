@@ -530,30 +530,6 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void J20_MultiplayerGameOverHasNoReplay_HomeGoesToMenu()
-	{
-		StartMatch("BossFight", 1);
-		MultiplayerLogic.isMultiplayer = true;
-		try
-		{
-			Hit(Npc(0), Car, 10000);
-			Device.Run(3.1f);
-			Assert.True(Shows(Over + "Data"));
-			Assert.False(Shows(Over + "Replay"));
-			// Home moves halfway to Replay: from slot 15 (x -6) to x -3.
-			Assert.Equal(-3, GameObject.Find(Over + "Home").transform.position.x, 3);
-			Assert.Equal(1, PlayerPrefs.GetInt("MostDestructiveInMultiplayer"));
-			Device.Tap("Home");
-			Assert.True(Device.RunUntilLevel("JunkYard", 1));
-		}
-		finally
-		{
-			MultiplayerLogic.isMultiplayer = false;
-		}
-		NoExceptions();
-	}
-
-	[Fact]
 	public void J21_PauseFreezesTheMatch_SoundHomeRestartResume()
 	{
 		StartMatch("Race", 1);

@@ -41,13 +41,23 @@ public class OtherJobsTests : GameTest
 	}
 
 	/// <summary>
-	/// The menu, then a made match: the peers' ids arrive (each twice); the lobby waits for the
-	/// last one, then shows.
+	/// The menu, where the store answers paid: MultiPlayer, Yes, MultiPlayer sends this device's id
+	/// and waits for a match. The peers' ids arrive (each twice); the lobby waits for the last one,
+	/// then shows.
 	/// </summary>
 	string[] JoinLobby(int peersBelowMe, int peersAboveMe = 0)
 	{
+		PlayerPrefs.SetInt("DoRate", 0);
+		InAppBilling.AnswerPaidForTest(true);
 		StartJunkYard();
-		MultiplayerLogic.isMultiplayer = true;
+		Device.Tap("GoBack");
+		Device.Tap("MultiPlayer");
+		Device.Tap("DialogBox_OK");
+		Device.Frame();
+		Device.Tap("MultiPlayer");
+		Device.Frame();
+		Assert.True(GameObject.Find("WaitMessage"));
+		Assert.Equal(new[] { MultiplayerLogic.currentPlayerId }, Sent("GetOpponentsId"));
 		string[] ids = Enumerable.Range(0, peersBelowMe + peersAboveMe).Select(i => PeerId("Peer" + i + "x", i < peersBelowMe)).ToArray();
 		GameCenterMultiplayerBinding.connectedPlayerIds.AddRange(ids);
 		for (int i = 0; i < ids.Length; i++)
@@ -128,6 +138,7 @@ public class OtherJobsTests : GameTest
 		Deliver(Lobby, "Remote_ImReady", "Bob");
 		Assert.Equal("<color=yellow>You</color> Joined\n<color=yellow>Ann</color> Joined\n<color=yellow>Bob</color> Joined\n", Device.TextOf(Lobby + "/PlayersConnected/Joined"));
 		Assert.True(Device.RunUntilLevel("MainGameScene3", 2.2f));
+		Assert.Equal(new[] { "You" }, Sent("Remote_ImReady"));
 		Assert.Equal(2, Multiplayer_Client.gametype);
 		Assert.Equal(3, MapSelectionScreen.mapIndex);
 		Assert.Single(Sent("Remote_SendRaceVote"));
@@ -250,7 +261,17 @@ public class OtherJobsTests : GameTest
 			Assert.True(GameObject.Find(id).GetComponent<CarControllerv2MM>().enabled);
 			Assert.Null(GameObject.Find(id).GetComponent<CarControllerv2NPC>());
 		}
-		Assert.True(GameObject.Find(MultiplayerLogic.currentPlayerId + "_theaicarsonly_1").GetComponent<CarControllerv2NPC>());
+		string me = MultiplayerLogic.currentPlayerId;
+		Assert.True(GameObject.Find(me + "_theaicarsonly_1").GetComponent<CarControllerv2NPC>());
+
+		// The cars this device drives send their poses five times a second.
+		GameCenterMultiplayerBinding.sentMessages.Clear();
+		Device.Run(1);
+		var poses = GameCenterMultiplayerBinding.sentMessages.Where(m => m.methodName == "ReceivePositionRotation").ToLookup(m => m.objectName, m => PositionEulers.ObjectFromString(m.param));
+		Assert.Equal(new[] { me, me + "_theaicarsonly_0", me + "_theaicarsonly_1" }, poses.Select(g => g.Key).OrderBy(k => k));
+		Assert.All(poses, g => Assert.InRange(g.Count(), 4, 5));
+		Transform bot = GameObject.Find(me + "_theaicarsonly_0").transform;
+		Assert.InRange(Vector3.Distance(bot.position, poses[bot.name].Last().Position), 0, bot.GetComponent<CarControllerv2NPC>().speedOfMovement * 0.2f);
 
 		Transform car = GameObject.Find(ann).transform;
 		Vector3 start = car.position;
@@ -259,6 +280,8 @@ public class OtherJobsTests : GameTest
 		Assert.Equal(start.z + 5, car.position.z, 1);
 		Assert.Equal(start.x, car.position.x, 3);
 		Assert.InRange(car.eulerAngles.y, 85, 90);
+		Device.Run(2);
+		Assert.Equal(start + new Vector3(0, 0, 10), car.position);
 
 		car.GetComponent<CarControllerv2MM>().carBody.GetComponent<Renderer>().enabled = false;
 		Device.Frame();
@@ -301,6 +324,47 @@ public class OtherJobsTests : GameTest
 		Assert.True(annDamage.myCntrl.carBody.activeSelf);
 		Assert.Equal(17, annCar.layer);
 		Assert.Equal(annDamage.MaxHealth, annDamage.Health);
+
+		// This device's own wreck and revive are told to its copies on the peers.
+		myCar.SendMessage("AquireDamage", new DamageData(annCar.transform, 100000, ann));
+		Device.Run(7.1f);
+		Assert.Equal(new[] { me + " MultiplayerShouldBlast " + ann, me + " MultiplayerShouldRevive " },
+			GameCenterMultiplayerBinding.sentMessages.Where(m => m.methodName.StartsWith("MultiplayerShould")).Select(m => m.objectName + " " + m.methodName + " " + m.param));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J26_DisconnectLeavesTheMatchForTheMenu()
+	{
+		JoinLobby(1);
+		Device.Tap("Disconnect");
+		Device.Tap("DialogBox_OK");
+		Assert.True(Device.RunUntilLevel("LoadingScreen", 1));
+		Assert.True(Device.RunUntilLevel("JunkYard", 1));
+		Device.Run(1);
+		Assert.Empty(GameCenterMultiplayerBinding.getAllConnectedPlayerIds());
+		Assert.False(MultiplayerLogic.isMultiplayer);
+		Assert.Empty(MultiplayerLogic.opponentPlayerIds);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J20_MultiplayerGameOverHasNoReplay_HomeGoesToMenu()
+	{
+		GameObject annCar = GameObject.Find(HostMatchWithAnn());
+		for (int kill = 0; kill < 7; kill++)
+		{
+			annCar.SendMessage("MultiplayerShouldBlast", MultiplayerLogic.currentPlayerId);
+			annCar.SendMessage("MultiplayerShouldRevive");
+		}
+		Device.Run(2.1f);
+		Assert.Equal("Your\nTeam Won!!\nChampions!!", Device.TextOf("GameOver/Data"));
+		Assert.Null(GameObject.Find("GameOver/Replay"));
+		// Home moves halfway to Replay: from slot 15 (x -6) to x -3.
+		Assert.Equal(-3, GameObject.Find("GameOver/Home").transform.position.x, 3);
+		Assert.Equal(7, PlayerPrefs.GetInt("MostDestructiveInMultiplayer"));
+		Device.Tap("Home");
+		Assert.True(Device.RunUntilLevel("JunkYard", 1));
 		NoExceptions();
 	}
 

@@ -23,6 +23,14 @@ public static class GameCenterMultiplayerBinding
 		sentMessages.Add(new PeerMessage { objectName = objectName, methodName = methodName, param = param, reliable = reliable });
 	}
 
+	/// <summary>
+	/// Leaves the match: no player is connected any more.
+	/// </summary>
+	public static void disconnectFromMatch()
+	{
+		connectedPlayerIds.Clear();
+	}
+
 	public static string[] getAllConnectedPlayerIds()
 	{
 		return connectedPlayerIds.ToArray();

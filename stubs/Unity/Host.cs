@@ -23,8 +23,9 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A fresh engine: every object destroyed at once (kept ones too), nothing pending, time,
-		/// input, screen, random seed, shader globals, audio and logs as at start; the prefs read
-		/// again from their file. Registered levels stay.
+		/// input, screen, shader globals, audio and logs as at start; the random seed 1 (the
+		/// program's start seeds from the clock); the prefs read again from their file. Registered
+		/// levels stay.
 		/// </summary>
 		public static void Reset()
 		{

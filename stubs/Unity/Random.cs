@@ -1,12 +1,13 @@
-// Stand-in for Unity's Random: one seeded generator (seed 1 after Host.Reset), so a run is
-// repeatable. Range(int, int) excludes max; Range(float, float) includes both ends.
+// Stand-in for Unity's Random: one generator, seeded from the clock when the program starts, as
+// each run differs; Host.Reset seeds it with 1, so a test is repeatable.
+// Range(int, int) excludes max; Range(float, float) includes both ends.
 using System;
 
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random generator = new System.Random(1);
+		static System.Random generator = new System.Random(Environment.TickCount);
 
 		public static void InitState(int seed)
 		{
