@@ -10,8 +10,8 @@ namespace StartProgram
 		public const int GroundLayer = 11;
 		public const int NumberOfCarPrefabs = 10;
 		public static readonly Vector3[] GridSlots = {
-			new Vector3(-8, 0.5f, 20), new Vector3(8, 0.5f, 20), new Vector3(-8, 0.5f, 35),
-			new Vector3(8, 0.5f, 35), new Vector3(-8, 0.5f, 50), new Vector3(8, 0.5f, 50) };
+			new Vector3(-8, 1, 20), new Vector3(8, 1, 20), new Vector3(-8, 1, 35),
+			new Vector3(8, 1, 35), new Vector3(-8, 1, 50), new Vector3(8, 1, 50) };
 
 		static void BuildMatch(int map)
 		{
