@@ -14,6 +14,8 @@ namespace StartProgram
 			ClickSoundHolder click = Root("ClickSoundHolder", Vector3.zero).AddComponent<ClickSoundHolder>();
 			click.btnClickSound = Clip("ButtonClick");
 			UICamera();
+			Root("TimeSpeedManager", Vector3.zero).AddComponent<TimeSpeedManager>();
+			Root("AdvertisementManager", Vector3.zero).AddComponent<AdvertisementManager>();
 
 			GameObject backdrop = Root("MenuBackdropCamera", new Vector3(0, 10, -30));
 			backdrop.AddComponent<Camera>();
@@ -256,6 +258,8 @@ namespace StartProgram
 			GameObject root = UIRoot("DialogBox");
 			MyDialogBox box = root.AddComponent<MyDialogBox>();
 			box.dialog = Child(root, "Dialog", new Vector3(0, 0, -1));
+			// Screen-wide, behind the dialog's own buttons: a tap outside them reaches no screen.
+			Box(box.dialog, new Vector3(0, 0, 0.5f), new Vector3(40, 20, 0.2f));
 			box.titleText = Text(box.dialog, "Title", new Vector3(0, 2, 0));
 			box.messageText = Text(box.dialog, "Message", new Vector3(0, 1, 0));
 			box.okText = Text(Button(box.dialog, "DialogBox_OK", new Vector3(-3, -1, 0)), "Label", Vector3.zero);

@@ -62,13 +62,15 @@ namespace StartProgram
 				Pool(Effect("CarExplosion")), Pool(Effect("Smoke")), Pool(Effect("TurretHit")) };
 			BuildAllGuns();
 
-			// Cameras.
-			GameObject mainCameraObject = Root("_(3)CameraMain", new Vector3(0, 5, 0));
-			mainCameraObject.tag = "MainCamera";
-			Camera mainCamera = mainCameraObject.AddComponent<Camera>();
-			SmoothFollow follow = mainCameraObject.AddComponent<SmoothFollow>();
+			// Cameras: the follow object carries the camera and its shaker on a child, so the
+			// follow's turn and the shake's add up.
+			GameObject followObject = Root("_(3)CameraMain", new Vector3(0, 5, 0));
+			SmoothFollow follow = followObject.AddComponent<SmoothFollow>();
 			follow.distance = 12;
 			follow.height = 5;
+			GameObject mainCameraObject = Child(followObject, "ActualCamera", Vector3.zero);
+			mainCameraObject.tag = "MainCamera";
+			Camera mainCamera = mainCameraObject.AddComponent<Camera>();
 			mainCameraObject.AddComponent<_ObjectPosition>();
 			GameObject rearCameraObject = Root("RearViewCamera", new Vector3(0, 5, 0));
 			rearCameraObject.AddComponent<Camera>().depth = 1;
@@ -90,6 +92,11 @@ namespace StartProgram
 			gi.CarRefectionRGB = new Texture2D(4, 4);
 			_FakeLightSet fakeLight = Root("FakeLight", new Vector3(0, 30, 0)).AddComponent<_FakeLightSet>();
 			fakeLight._lightColor = Color.white;
+			GameObject frames = Root("AnimatedBoard", track[0] + new Vector3(0, 8, 0));
+			Show(frames, "AnimatedBoard");
+			frames.AddComponent<FramesAnimation>().tex = new Texture2D[] {
+				new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1),
+				new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 
 			Camera uiCamera = UICamera();
 			GameObject controls = MatchControls(uiCamera);
@@ -266,6 +273,7 @@ namespace StartProgram
 			ui.ResetBtn = Zone(controls, "Reset", new Vector3(-7, -0.5f, 0)).transform;
 			ui.BrakeBtn = Zone(controls, "Brake", new Vector3(-7, -3, 0)).transform;
 			ui.PauseBtn = Zone(controls, "Pause", new Vector3(-7, 3.5f, 0)).transform;
+			ui.RearViewBtn = Zone(controls, "RearView", new Vector3(-7, 1.5f, 0)).transform;
 			Show(Child(controls, "PrimaryAmountParent", new Vector3(3, 4.2f, 0)), "AmmoBar");
 			Show(Child(controls, "SecondaryAmountParent", new Vector3(3, 3.7f, 0)), "AmmoBar");
 			return controls;

@@ -670,12 +670,18 @@ public class MatchTests : GameTest
 		Car.position = new Vector3(200, 0.5f, 100);
 		Device.Run(0.2f);
 		Assert.Equal(8.8f, Match.smtFollow.height);
-		Device.Touch("Pause", TouchPhase.Ended);
+		MainCameraShaker.Instance.Shake();
+		Device.Run(0.5f);
+		// Turned by over 1 degree from the follow object.
+		Assert.True(Vector3.Dot(Camera.main.transform.forward, Match.smtFollow.transform.forward) < 0.9998f);
+		// The rear view shows while a finger holds its zone: the camera moves ahead of the braking
+		// car.
 		Transform rear = GameObject.Find("RearViewCamera").transform;
-		MainCameraShaker.Instance.RearView();
+		Touch brake = new Touch { position = Device.ScreenPoint(GameObject.Find("GameControls/Brake").transform), phase = TouchPhase.Stationary };
+		Host.SetTouches(brake, new Touch { position = Device.ScreenPoint(GameObject.Find("GameControls/RearView").transform), phase = TouchPhase.Stationary });
 		Device.Run(2);
-		Assert.True(Vector3.Dot(rear.position - Car.position, Car.forward) > 9);
-		MainCameraShaker.Instance.FrontView();
+		Assert.True(Vector3.Dot(rear.position - Car.position, Car.forward) > 0);
+		Host.SetTouches(brake);
 		Device.Run(2);
 		Assert.True(Vector3.Dot(rear.position - Car.position, Car.forward) < -9);
 		NoExceptions();

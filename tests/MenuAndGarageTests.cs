@@ -312,6 +312,8 @@ public class MenuAndGarageTests : GameTest
 
 		Device.Tap("BuySelectedCar");
 		Assert.Contains("MechaBot 56", DialogText("Message"));
+		Device.Tap("Next");
+		Assert.Equal("MechaBot 56", Device.TextOf("CarSelectionScreen/CarName"));
 		Device.Tap("DialogBox_OK");
 		Assert.Equal("500", Device.TextOf("CoinsManager/CoinsText"));
 		Assert.Equal(500, PlayerPrefs.GetInt("Coins"));

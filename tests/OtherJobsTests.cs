@@ -393,6 +393,7 @@ public class OtherJobsTests : GameTest
 		Assert.True(Device.RunUntilLevel("JunkYard", 0.1f));
 		Device.Run(1);
 		Assert.True(GameObject.Find("SinglePlayerScreen"));
+		Assert.Equal(1, Time.timeScale);
 		NoExceptions();
 	}
 
@@ -443,6 +444,11 @@ public class OtherJobsTests : GameTest
 		Assert.Equal(new Vector2(0, 0.75f), fire.BuringFIreMaterial.mainTextureOffset);
 		Device.Run(0.12f);
 		Assert.Equal(new Vector2(0.25f, 0.75f), fire.BuringFIreMaterial.mainTextureOffset);
+
+		Material board = GameObject.Find("AnimatedBoard").GetComponent<Renderer>().sharedMaterial;
+		Texture shown = board.mainTexture;
+		Device.Run(0.06f);
+		Assert.NotSame(shown, board.mainTexture);
 		NoExceptions();
 	}
 
@@ -699,9 +705,7 @@ public class OtherJobsTests : GameTest
 	[Fact]
 	public void J33_AdvertisementManagerLogsItsStart()
 	{
-		new GameObject("AdvertisementManager").AddComponent<AdvertisementManager>();
-		Assert.DoesNotContain("Unity Calling Start", Host.Log);
-		Device.Frame();
+		StartJunkYard();
 		Assert.Single(Host.Log, "Unity Calling Start");
 		NoExceptions();
 	}
