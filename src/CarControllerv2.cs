@@ -260,8 +260,7 @@ public class CarControllerv2 : CarControllerv2Parent {
 	
 
 	public void Accelerate(){
-		// This acceleration does not use the time scale, unlike braking and movement.
-		speedOfMovement += Time.deltaTime * carProperties.acceleration;
+		speedOfMovement += Time.deltaTime * carProperties.acceleration * TimeExtended.timeScale[0];
 		if(speedOfMovement > carProperties.topSpeed){
 			speedOfMovement = carProperties.topSpeed;
 		}
@@ -350,7 +349,7 @@ public class CarControllerv2 : CarControllerv2Parent {
 	//************STEERING*********************
 	public void Steer(float intensity){
 		if(intensity != 0){
-			speedOfMovement -= Time.deltaTime * carProperties.driftDrag;
+			speedOfMovement -= Time.deltaTime * carProperties.driftDrag * TimeExtended.timeScale[0];
 		}
 
 		float _handling = 1;
@@ -366,7 +365,7 @@ public class CarControllerv2 : CarControllerv2Parent {
 		currentSteerAngle = Mathf.Lerp(currentSteerAngle, intensity, Time.deltaTime * carProperties.Handling * _handling * TimeExtended.timeScale[0]);
 		
 		// The angle is applied every frame, so it acts as a turn rate and depends on frame rate.
-		transform.Rotate(Vector3.up * currentSteerAngle);
+		transform.Rotate(Vector3.up * currentSteerAngle * TimeExtended.timeScale[0]);
 		
 	}
 	//*************************************************
