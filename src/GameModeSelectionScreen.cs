@@ -48,6 +48,14 @@ public class GameModeSelectionScreen : UIScreen {
         ScreenManager.Instance.SetScreen(ScreenManager.ScreenType.SinglePlayer);
     }
 
+    void Action_LeaderBoard() {
+        LeaderBoardElementsManager.ShowLeaderBoard();
+    }
+
+    void Action_LogOut() {
+        LeaderBoardElementsManager.LogOut();
+    }
+
     void Action_DialogBox_CANCEL() {
         MyDialogBox.Instance.CancelClicked();
     }

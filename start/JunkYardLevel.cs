@@ -95,7 +95,7 @@ namespace StartProgram
 
 		static UIScreen GameModeScreen()
 		{
-			GameObject screen = Screen("GameModeScreen", "SinglePlayer", "MultiPlayer");
+			GameObject screen = Screen("GameModeScreen", "SinglePlayer", "MultiPlayer", "LeaderBoard", "LogOut");
 			GameModeSelectionScreen s = screen.AddComponent<GameModeSelectionScreen>();
 			s.RequestIcon = Child(screen, "RequestIcon", new Vector3(0, -2, 0));
 			return s;

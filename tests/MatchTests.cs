@@ -533,14 +533,20 @@ public class MatchTests : GameTest
 	public void J21_PauseFreezesTheMatch_SoundHomeRestartResume()
 	{
 		StartMatch("Race", 1);
+		Host.SetAcceleration(new Vector3(0.5f, 0, 0));
+		Device.Run(0.5f);
+		Host.SetAcceleration(Vector3.zero);
 		Device.Touch("Pause", TouchPhase.Ended);
 		Assert.True(Shows("PauseScreen"));
 		Assert.False(Shows("GameControls"));
 		Assert.Equal("Sound On", Device.TextOf("PauseScreen/SoundOnOff/Label"));
 		Vector3 car = Car.position, npc = Npc(0).position;
+		Quaternion turn = Car.rotation;
+		float speed = Of<CarControllerv2>(Car).speedOfMovement;
 		Device.Run(2);
 		Assert.Equal(car, Car.position);
 		Assert.Equal(npc, Npc(0).position);
+		Assert.Equal((turn, speed), (Car.rotation, Of<CarControllerv2>(Car).speedOfMovement));
 		Device.Tap("SoundOnOff");
 		Assert.Equal("Sound Off", Device.TextOf("PauseScreen/SoundOnOff/Label"));
 		Assert.Equal(0, AudioListener.volume);
@@ -632,9 +638,10 @@ public class MatchTests : GameTest
 		Device.Run(2.1f);
 		Assert.Equal(new[] { "MostDestructive=5", "FastestRacers=3", "LeastTimeTakenToAnnihilateBoss=45" }, Reported);
 		Assert.Equal(0, GPGSocial.leaderboardShown);
-		ShowLeaderBoard();
+		Device.Tap("GoBack");
+		Device.Tap("LeaderBoard");
 		Assert.Equal(1, GPGSocial.leaderboardShown);
-		LogOut();
+		Device.Tap("LogOut");
 		Assert.False(GPGSocial.user.authenticated);
 		Assert.Equal(0, PlayerPrefs.GetInt("isFirstApp"));
 		NoExceptions();
