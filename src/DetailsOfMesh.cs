@@ -25,9 +25,9 @@ public class DetailsOfMesh : MonoBehaviour
 		{
 			Mesh mesh = meshFilter.sharedMesh;
 			// Lists only meshes above minVertices, so 300 or more with the default of 299.
-			// triangles.Length counts indices, three per triangle.
+			// triangles holds three indices a triangle, so its length over three is the triangle count.
 			if(mesh.vertexCount>minVertices){
-				verticesDetails += ("Vertices Count :: " + mesh.vertexCount + ", TrisCount : " + mesh.triangles.Length + "  of " + meshFilter.gameObject.name) + "\n";
+				verticesDetails += ("Vertices Count :: " + mesh.vertexCount + ", TrisCount : " + mesh.triangles.Length / 3 + "  of " + meshFilter.gameObject.name) + "\n";
 			}
 		}
 

@@ -51,11 +51,12 @@ public class SerializeDataPacket
 
 	public string GetSerializeData()
 	{
+		string _retStr = ID + "\n";
 		foreach(KeyValuePair<string,List<object>> keyValue in fieldAndData)
 		{
-			string key = keyValue.Key;
+			_retStr += keyValue.Key + "}" + string.Join(",", keyValue.Value) + "^";
 		}
 		
-		return null;
+		return _retStr;
 	}
 }

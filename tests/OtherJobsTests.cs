@@ -547,7 +547,7 @@ public class OtherJobsTests : GameTest
 			Assert.False(File.Exists("FireSpriteSheet.png"));
 
 			string text = File.ReadAllText("MeshVerticesData.txt");
-			Assert.Contains("Vertices Count :: 300, TrisCount : 3  of Mesh300\n", text);
+			Assert.Contains("Vertices Count :: 300, TrisCount : 1  of Mesh300\n", text);
 			Assert.DoesNotContain("Mesh299", text);
 			Assert.Equal("DetailsOfMesh", report.name);
 			Assert.Equal("EditorOnly", report.tag);
@@ -658,6 +658,8 @@ public class OtherJobsTests : GameTest
 		packet.RemoveDataFromField("Temp", 1);
 		packet.RemoveDataFromField("Other", 1);
 		Assert.Equal(new object[] { 2, 1 }, packet.GetDataOfField("Temp"));
+		packet.AddDataToField("Other", 3);
+		Assert.Equal("GameData\nTemp}2,1^Other}3^", packet.GetSerializeData());
 		packet.ClearField("Temp");
 		Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => packet.GetDataOfField("Temp"));
 		NoExceptions();
