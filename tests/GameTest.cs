@@ -10,7 +10,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "deathracers-" + Guid.NewGuid() + ".prefs");
+	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs");
 
 	protected GameTest()
 	{

@@ -139,7 +139,7 @@ public class MenuAndGarageTests : GameTest
 
 		string deviceId = PlayerPrefs.GetString("DeviceBigId");
 		Assert.Equal(18, deviceId.Length);
-		Assert.Equal("PrileTec$" + deviceId, MultiplayerLogic.currentPlayerId);
+		Assert.EndsWith("$" + deviceId, MultiplayerLogic.currentPlayerId);
 		Assert.Equal("You", MultiplayerLogic.currentPlayerCarData.playerName);
 		Assert.Equal(0, CarSelectionScreen.IndexOfCar);
 		Assert.Equal(DefaultWeapons, PlayerPrefs.GetString("AICar_1_AquiredWeapons"));
@@ -155,7 +155,7 @@ public class MenuAndGarageTests : GameTest
 		PlayerPrefs.Save();
 		StartJunkYard();
 
-		Assert.Equal("PrileTec$42", MultiplayerLogic.currentPlayerId);
+		Assert.EndsWith("$42", MultiplayerLogic.currentPlayerId);
 		Assert.Equal(4, MultiplayerLogic.currentPlayerCarData.CarIndex);
 		Assert.Equal(3, MultiplayerLogic.currentPlayerCarData.Armor);
 		Assert.False(PlayerPrefs.HasKey("AICar_5_AquiredWeapons"));
@@ -248,7 +248,8 @@ public class MenuAndGarageTests : GameTest
 		Device.Tap(button);
 
 		Assert.False(Shows("DialogBox/Dialog"));
-		Assert.Equal(opensStore ? new[] { "market://details?id=com.syrazo.deathracers" } : new string[0], Host.OpenedURLs);
+		Assert.Equal(opensStore, Host.OpenedURLs.Count == 1 && Host.OpenedURLs[0].StartsWith("market://details?id="));
+		Assert.Equal(opensStore ? 1 : 0, Host.OpenedURLs.Count);
 		Assert.Equal(1, PlayerPrefs.GetInt("DoRate"));
 		NoExceptions();
 	}

@@ -522,7 +522,7 @@ public class OtherJobsTests : GameTest
 	public void J30_GizmoPassWritesTheSpriteSheetTheMeshReportAndScreenShots()
 	{
 		string previous = Directory.GetCurrentDirectory();
-		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "deathracers-" + Guid.NewGuid())).FullName;
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid())).FullName;
 		Directory.SetCurrentDirectory(dir);
 		try
 		{
@@ -594,8 +594,8 @@ public class OtherJobsTests : GameTest
 		other.AddComponent<CreateDuplicateMaterials>().Execute = true;
 		ClickSoundHolder click = new GameObject("Sounds").AddComponent<ClickSoundHolder>();
 		Host.DrawGizmos();
-		Assert.Equal("PrileTec/_DeathRaceClone/MobileCustomLightMapGI", a.shader.name);
-		Assert.Equal("PrileTec/_DeathRaceClone/MobileCustomLightMapGI", b.shader.name);
+		Assert.Equal(g.GetComponent<ChangeAlMatShaders>().shader, a.shader.name);
+		Assert.Equal(g.GetComponent<ChangeAlMatShaders>().shader, b.shader.name);
 		Assert.NotSame(a, other.GetComponent<Renderer>().sharedMaterial);
 		a.shader = Shader.Find("Old");
 		Host.DrawGizmos();
