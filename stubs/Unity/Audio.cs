@@ -1,5 +1,5 @@
 // Stand-in for Unity's audio: AudioClip (a named sound), AudioSource (keeps its settings and
-// whether it is playing; a playing source stays playing until Stop) and AudioListener (the global
+// whether it is playing; once playing, a source stays playing) and AudioListener (the global
 // volume). No sound is made; clips played at a point are recorded in Host.ClipsPlayedAtPoint.
 namespace UnityEngine
 {
@@ -10,14 +10,12 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float pitch { get; set; } = 1f;
-		public float volume { get; set; } = 1f;
 		public AudioRolloffMode rolloffMode { get; set; } = AudioRolloffMode.Logarithmic;
 
-		/// <summary>Playing from Play (with a clip) until Stop.</summary>
+		/// <summary>Playing from Play (with a clip) on.</summary>
 		public bool isPlaying { get; private set; }
 
 		public void Play() => isPlaying = clip != null;
-		public void Stop() => isPlaying = false;
 
 		/// <summary>Plays the clip once over whatever plays; changes nothing that can be read back.</summary>
 		public void PlayOneShot(AudioClip clip) { }
@@ -28,10 +26,7 @@ namespace UnityEngine
 		{
 			AudioSource a = (AudioSource)original;
 			clip = a.clip;
-			loop = a.loop;
 			pitch = a.pitch;
-			volume = a.volume;
-			rolloffMode = a.rolloffMode;
 		}
 	}
 

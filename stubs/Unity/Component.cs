@@ -19,16 +19,10 @@ namespace UnityEngine
 			set { gameObjectValue.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObjectValue.tag; }
-			set { gameObjectValue.tag = value; }
-		}
+		public string tag => gameObjectValue.tag;
 
 		public T GetComponent<T>() => gameObjectValue.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObjectValue.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObjectValue.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>() => gameObjectValue.GetComponentsInChildren<T>();
 
 		public void SendMessage(string methodName) => gameObjectValue.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => gameObjectValue.SendMessage(methodName, value);

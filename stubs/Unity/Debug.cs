@@ -1,5 +1,5 @@
 // Stand-in for Unity's Debug log: each line goes to Host.Log and, while Host.EchoLog is set, to
-// the console. Warnings and errors are marked "Warning: " and "Error: ".
+// the console. Errors are marked "Error: ".
 using System;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Write(Text(message), false);
-		public static void LogWarning(object message) => Write("Warning: " + Text(message), true);
 		public static void LogError(object message) => Write("Error: " + Text(message), true);
 
 		static string Text(object message) => message == null ? "Null" : message.ToString();

@@ -4,12 +4,12 @@ using System;
 
 namespace UnityEngine
 {
-	public enum KeyCode { Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, Home = 278 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { A = 97, D = 100, S = 115, Home = 278 }
+	public enum TouchPhase { Stationary, Ended }
 	public enum Space { World, Self }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	[Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
+	[Flags] public enum DepthTextureMode { Depth = 1, DepthNormals = 2 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Custom }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		readonly Transform transformValue;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -127,12 +127,6 @@ namespace UnityEngine
 
 		public static void SetAcceleration(Vector3 value) => Input.acceleration = value;
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		/// <summary>
 		/// PlayerPrefs use that file from now on, read at once (a missing file means no values).
 		/// </summary>

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Input, Touch and Screen: what the device reports, as the host sets it
-// (Host.SetMouse, SetKey, SetTouches, SetAcceleration, SetScreen). GetMouseButtonDown/Up and
-// GetKeyDown/Up are true in the one frame whose held state differs from the previous frame's.
+// (Host.SetMouse, SetKey, SetTouches, SetAcceleration). GetMouseButtonDown/Up and GetKeyDown
+// are true in the one frame whose held state differs from the previous frame's.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	public static class Input
@@ -33,9 +32,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && mouseHeldBefore;
 		public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => keysHeld.Contains(key) && !keysHeldBefore.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => !keysHeld.Contains(key) && keysHeldBefore.Contains(key);
 		public static Touch[] touches => (Touch[])touchList.Clone();
-		public static int touchCount => touchList.Length;
 
 		/// <summary>
 		/// At the start of each frame: what was held during the previous frame becomes "before".

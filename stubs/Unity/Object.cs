@@ -40,7 +40,6 @@ namespace UnityEngine
 		/// A copy of a game object (with its whole hierarchy) or of a component's game object, at
 		/// the original's world position and rotation. Returns the copy of what was given.
 		/// </summary>
-		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, null);
 

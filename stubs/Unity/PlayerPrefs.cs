@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: ints, floats and strings by key, kept in memory and written to
+// Stand-in for Unity's PlayerPrefs: ints and strings by key, kept in memory and written to
 // a text file on Save, so a saved value outlives the run. The file (PlayerPrefs.txt beside the
 // program unless the host names another) is read when the prefs are first used. One entry a line:
 // type letter, key and value separated by tabs, with backslash, tab and line breaks escaped.
@@ -28,17 +28,13 @@ namespace UnityEngine
 		/// <summary>The stored value, or the default when the key is missing or holds another type.</summary>
 		public static int GetInt(string key, int defaultValue) => Values.GetValueOrDefault(key) is int v ? v : defaultValue;
 		public static string GetString(string key, string defaultValue) => Values.GetValueOrDefault(key) is string v ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue) => Values.GetValueOrDefault(key) is float v ? v : defaultValue;
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static string GetString(string key) => GetString(key, "");
-		public static float GetFloat(string key) => GetFloat(key, 0f);
 
 		public static void SetInt(string key, int value) => Values[key] = value;
 		public static void SetString(string key, string value) => Values[key] = value ?? "";
-		public static void SetFloat(string key, float value) => Values[key] = value;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
 
 		/// <summary>Writes every value to the file.</summary>
 		public static void Save()
@@ -51,11 +47,6 @@ namespace UnityEngine
 				{
 					type = "i";
 					value = ((int)pair.Value).ToString(CultureInfo.InvariantCulture);
-				}
-				else if (pair.Value is float)
-				{
-					type = "f";
-					value = ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture);
 				}
 				else
 				{
@@ -92,8 +83,6 @@ namespace UnityEngine
 				string value = Unescape(parts[2]);
 				if (parts[0] == "i")
 					values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (parts[0] == "f")
-					values[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else if (parts[0] == "s")
 					values[key] = value;
 			}

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Quaternion: a rotation. Euler angles follow Unity's convention: degrees,
 // applied about Z, then X, then Y (q = qY * qX * qZ), and read back in 0..360.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -55,7 +54,6 @@ namespace UnityEngine
 				// Straight up or down: only yaw plus roll is known, so roll is taken as 0.
 				return new Vector3(Degrees(Math.Asin(sinX)), Degrees(Math.Atan2(-m20, m00)), 0);
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Degrees(double radians)
@@ -169,13 +167,5 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		/// <summary>Equal when the two are (almost) the same quaternion.</summary>
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-		public override bool Equals(object other) => other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's drawing side: Renderer and MeshRenderer (materials, and on/off, which
-// decides visibility), MeshFilter and Mesh, TextMesh, Material and Shader (properties and shader
-// globals are kept and read back), and GUI.DrawTexture. Nothing is drawn.
+// decides visibility), MeshFilter and Mesh, TextMesh, Material and Shader (the properties and shader
+// globals that are read back are kept), and GUI.DrawTexture. Nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,13 +17,13 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return materialList.Length > 0 ? materialList[0] : null; }
-			set { SetFirst(value, false); }
+			set { SetFirst(value); }
 		}
 
 		public Material[] sharedMaterials
 		{
 			get { return (Material[])materialList.Clone(); }
-			set { SetAll(value, false); }
+			set { SetAll(value); }
 		}
 
 		/// <summary>
@@ -38,7 +38,6 @@ namespace UnityEngine
 				MakeOwnCopy(0);
 				return materialList[0];
 			}
-			set { SetFirst(value, true); }
 		}
 
 		public Material[] materials
@@ -49,7 +48,6 @@ namespace UnityEngine
 					MakeOwnCopy(i);
 				return (Material[])materialList.Clone();
 			}
-			set { SetAll(value, true); }
 		}
 
 		void MakeOwnCopy(int i)
@@ -62,23 +60,21 @@ namespace UnityEngine
 			ownCopy[i] = true;
 		}
 
-		void SetFirst(Material m, bool own)
+		void SetFirst(Material m)
 		{
 			if (materialList.Length == 0)
-				SetAll(new Material[] { m }, own);
+				SetAll(new Material[] { m });
 			else
 			{
 				materialList[0] = m;
-				ownCopy[0] = own;
+				ownCopy[0] = false;
 			}
 		}
 
-		void SetAll(Material[] ms, bool own)
+		void SetAll(Material[] ms)
 		{
 			materialList = ms == null ? new Material[0] : (Material[])ms.Clone();
 			ownCopy = new bool[materialList.Length];
-			for (int i = 0; i < ownCopy.Length; i++)
-				ownCopy[i] = own;
 		}
 
 		internal override void CopyStateFrom(Component original)
@@ -104,10 +100,9 @@ namespace UnityEngine
 		Vector3[] vertexList = new Vector3[0];
 		int[] triangleList = new int[0];
 
-		/// <summary>A copy each way, as Unity gives.</summary>
+		/// <summary>A copy, as Unity takes.</summary>
 		public Vector3[] vertices
 		{
-			get { return (Vector3[])vertexList.Clone(); }
 			set { vertexList = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
 		}
 
@@ -137,8 +132,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, Vector3> vectors = new Dictionary<string, Vector3>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material(Shader shader) => this.shader = shader;
@@ -149,8 +142,6 @@ namespace UnityEngine
 			name = source.name;
 			shader = source.shader;
 			floats = new Dictionary<string, float>(source.floats);
-			colors = new Dictionary<string, Color>(source.colors);
-			vectors = new Dictionary<string, Vector3>(source.vectors);
 			textures = new Dictionary<string, Texture>(source.textures);
 			mainTextureScale = source.mainTextureScale;
 			mainTextureOffset = source.mainTextureOffset;
@@ -158,11 +149,10 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 
-		/// <summary>The "_Color" property.</summary>
+		/// <summary>The "_Color" property: nothing reads it back, so it is not kept.</summary>
 		public Color color
 		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
+			set { }
 		}
 
 		/// <summary>The "_MainTex" property.</summary>
@@ -178,10 +168,6 @@ namespace UnityEngine
 		// A property never set reads as 0, clear or null.
 		public void SetFloat(string name, float value) => floats[name] = value;
 		public float GetFloat(string name) => floats.GetValueOrDefault(name);
-		public void SetColor(string name, Color value) => colors[name] = value;
-		public Color GetColor(string name) => colors.GetValueOrDefault(name);
-		public void SetVector(string name, Vector3 value) => vectors[name] = value;
-		public Vector3 GetVector(string name) => vectors.GetValueOrDefault(name);
 		public void SetTexture(string name, Texture value) => textures[name] = value;
 		public Texture GetTexture(string name) => textures.GetValueOrDefault(name);
 	}
@@ -192,7 +178,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float>();
 		static readonly Dictionary<string, Color> globalColors = new Dictionary<string, Color>();
 		static readonly Dictionary<string, Vector3> globalVectors = new Dictionary<string, Vector3>();
-		static readonly Dictionary<string, Texture> globalTextures = new Dictionary<string, Texture>();
 
 		Shader(string name) => this.name = name;
 
@@ -215,15 +200,14 @@ namespace UnityEngine
 		public static Color GetGlobalColor(string name) => globalColors.GetValueOrDefault(name);
 		public static void SetGlobalVector(string name, Vector3 value) => globalVectors[name] = value;
 		public static Vector3 GetGlobalVector(string name) => globalVectors.GetValueOrDefault(name);
-		public static void SetGlobalTexture(string name, Texture value) => globalTextures[name] = value;
-		public static Texture GetGlobalTexture(string name) => globalTextures.GetValueOrDefault(name);
+		/// <summary>Nothing reads a global texture back, so it is not kept.</summary>
+		public static void SetGlobalTexture(string name, Texture value) { }
 
 		internal static void ClearGlobals()
 		{
 			globalFloats.Clear();
 			globalColors.Clear();
 			globalVectors.Clear();
-			globalTextures.Clear();
 		}
 	}
 

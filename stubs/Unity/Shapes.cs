@@ -1,7 +1,5 @@
 // Stand-in for Unity's simple shapes: Bounds (an axis-aligned box), Rect (a 2D rectangle, used
 // for screen areas) and Ray (a half-line with a length-1 direction).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Bounds
@@ -16,11 +14,7 @@ namespace UnityEngine
 		/// <summary>Half the size.</summary>
 		public Vector3 extents { get; set; }
 
-		public Vector3 size
-		{
-			get { return extents * 2f; }
-			set { extents = value * 0.5f; }
-		}
+		public Vector3 size => extents * 2f;
 
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
@@ -38,8 +32,6 @@ namespace UnityEngine
 			Vector3 lo = min, hi = max, otherLo = other.min, otherHi = other.max;
 			return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
 		}
-
-		public override string ToString() => "Center: " + center + ", Extents: " + extents;
 	}
 
 	public struct Rect
@@ -64,7 +56,6 @@ namespace UnityEngine
 		/// <summary>Setting the center moves the rectangle, keeping its size.</summary>
 		public Vector2 center
 		{
-			get { return new Vector2(x + width * 0.5f, y + height * 0.5f); }
 			set
 			{
 				x = value.x - width * 0.5f;
@@ -74,8 +65,6 @@ namespace UnityEngine
 
 		/// <summary>The lower edges count as inside, the upper edges do not.</summary>
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 	}
 
 	public struct Ray
@@ -91,7 +80,5 @@ namespace UnityEngine
 		public Vector3 direction { get; }
 
 		public Vector3 GetPoint(float distance) => origin + direction * distance;
-
-		public override string ToString() => "Origin: " + origin + ", Dir: " + direction;
 	}
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width => 0;
-		public virtual int height => 0;
 	}
 
 	public class Texture2D : Texture
@@ -23,8 +21,8 @@ namespace UnityEngine
 		/// <summary>A texture of that size, every pixel clear.</summary>
 		public Texture2D(int width, int height) => Resize(width, height);
 
-		public override int width => widthValue;
-		public override int height => heightValue;
+		public int width => widthValue;
+		public int height => heightValue;
 
 		void Resize(int width, int height)
 		{
@@ -51,8 +49,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>All pixels, row by row from the bottom.</summary>
-		public Color[] GetPixels() => (Color[])pixels.Clone();
-
 		public void SetPixels(Color[] colors)
 		{
 			if (colors.Length != pixels.Length)
@@ -183,8 +179,8 @@ namespace UnityEngine
 			pixels = new Color[width * height];
 		}
 
-		public override int width => widthValue;
-		public override int height => heightValue;
+		public int width => widthValue;
+		public int height => heightValue;
 
 		/// <summary>Where ReadPixels reads from; null means the screen.</summary>
 		public static RenderTexture active { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Time: advanced by the host once per frame. deltaTime is the frame's time
-// times timeScale, time is the sum of those, unscaledDeltaTime the frame's own time.
+// times timeScale, time is the sum of those.
 namespace UnityEngine
 {
 	public static class Time
@@ -9,13 +9,11 @@ namespace UnityEngine
 
 		public static float time => (float)timeValue;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float frameTime)
 		{
-			unscaledDeltaTime = frameTime;
 			deltaTime = frameTime * timeScale;
 			timeValue += deltaTime;
 			frameCount++;
@@ -25,7 +23,6 @@ namespace UnityEngine
 		{
 			timeValue = 0;
 			deltaTime = 0;
-			unscaledDeltaTime = 0;
 			timeScale = 1f;
 			// frameCount goes on: the game's statics outlive a reset and must not see a frame number again.
 		}
