@@ -12,7 +12,6 @@ public static class GameCenterMultiplayerBinding
 		public string objectName;
 		public string methodName;
 		public string param;
-		public bool reliable;
 	}
 
 	public static List<string> connectedPlayerIds = new List<string>();
@@ -20,7 +19,7 @@ public static class GameCenterMultiplayerBinding
 
 	public static void sendMessageToAllPeers(string objectName, string methodName, string param, bool reliable)
 	{
-		sentMessages.Add(new PeerMessage { objectName = objectName, methodName = methodName, param = param, reliable = reliable });
+		sentMessages.Add(new PeerMessage { objectName = objectName, methodName = methodName, param = param });
 	}
 
 	/// <summary>

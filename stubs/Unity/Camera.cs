@@ -51,9 +51,7 @@ namespace UnityEngine
 			orthographic = other.orthographic;
 			orthographicSize = other.orthographicSize;
 			nearClipPlane = other.nearClipPlane;
-			depth = other.depth;
 			cullingMask = other.cullingMask;
-			clearFlags = other.clearFlags;
 			backgroundColor = other.backgroundColor;
 			depthTextureMode = other.depthTextureMode;
 			targetTexture = other.targetTexture;
@@ -77,21 +75,17 @@ namespace UnityEngine
 			return new Vector3((ndcX + 1f) * 0.5f * Screen.width, (ndcY + 1f) * 0.5f * Screen.height, v.z);
 		}
 
-		/// <summary>The ray from the near clip plane through that screen pixel (its z is ignored).</summary>
+		/// <summary>
+		/// The ray from the near clip plane through that screen pixel (its z is ignored), for an
+		/// orthographic camera (the UI's): straight along the camera's forward axis.
+		/// </summary>
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			float ndcX = position.x / Screen.width * 2f - 1f;
 			float ndcY = position.y / Screen.height * 2f - 1f;
 			Quaternion rotation = transform.rotation;
-			if (orthographic)
-			{
-				Vector3 local = new Vector3(ndcX * orthographicSize * aspect, ndcY * orthographicSize, nearClipPlane);
-				return new Ray(transform.position + rotation * local, rotation * Vector3.forward);
-			}
-			float halfHeight = HalfViewHeight(1f);
-			Vector3 direction = new Vector3(ndcX * halfHeight * aspect, ndcY * halfHeight, 1f);
-			Vector3 origin = transform.position + rotation * (direction * nearClipPlane);
-			return new Ray(origin, rotation * direction);
+			Vector3 local = new Vector3(ndcX * orthographicSize * aspect, ndcY * orthographicSize, nearClipPlane);
+			return new Ray(transform.position + rotation * local, rotation * Vector3.forward);
 		}
 
 		/// <summary>Half the height of the view at that depth.</summary>

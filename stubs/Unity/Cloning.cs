@@ -25,10 +25,8 @@ namespace UnityEngine
 			if (!Object.IsAlive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject sourceRoot = original as GameObject;
-			if (original is Component)
-				sourceRoot = ((Component)original).gameObject;
 			if (sourceRoot == null)
-				throw new NotSupportedException("Instantiate copies game objects and components, not a " + original.GetType().Name + ".");
+				throw new NotSupportedException("Instantiate copies game objects, not a " + original.GetType().Name + ".");
 
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
 			GameObject copyRoot = CopyTree(sourceRoot, null, copies);

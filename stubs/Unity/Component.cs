@@ -1,7 +1,6 @@
 // Stand-in for Unity's Component (anything attached to a GameObject) and Behaviour (a component
 // that can be switched on and off). Turning a MonoBehaviour on or off calls its OnEnable or
 // OnDisable while its object is active.
-using System;
 
 namespace UnityEngine
 {

@@ -254,8 +254,6 @@ namespace UnityEngine
 				return;
 			if (o is GameObject)
 				DestroyGameObject((GameObject)o);
-			else if (o is Transform)
-				Debug.LogError("Destroying a Transform is not allowed; destroy its GameObject instead.");
 			else if (o is Component)
 				DestroyComponent((Component)o);
 			else

@@ -4,7 +4,6 @@
 // helpers that every script inherits.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -32,13 +31,10 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => IsAlive(o);
-		public override bool Equals(object other) => ReferenceEquals(this, other);
-		public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		/// <summary>
-		/// A copy of a game object (with its whole hierarchy) or of a component's game object, at
-		/// the original's world position and rotation. Returns the copy of what was given.
+		/// A copy of a game object (with its whole hierarchy), at the original's world position and
+		/// rotation.
 		/// </summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, null);
@@ -48,14 +44,12 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
 		/// <summary>
-		/// For a game object or component: its root object survives level loads. For an asset: no
-		/// effect (assets are never unloaded here).
+		/// For a game object: its root object survives level loads. For an asset: no effect
+		/// (assets are never unloaded here).
 		/// </summary>
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject;
-			if (target is Component)
-				g = ((Component)target).gameObject;
 			if (IsAlive(g))
 				g.transform.root.gameObject.keepOnLoad = true;
 		}
@@ -68,7 +62,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Every game object or component of that type on active game objects, enabled or not. The
+		/// Every component of that type on active game objects, enabled or not. The
 		/// array's element type is the given type, so it can be cast to it.
 		/// </summary>
 		public static Object[] FindObjectsOfType(Type type)
@@ -80,8 +74,6 @@ namespace UnityEngine
 			{
 				if (!g.activeInHierarchy)
 					continue;
-				if (type.IsInstanceOfType(g))
-					found.Add(g);
 				foreach (Component c in g.componentList)
 				{
 					if (type.IsInstanceOfType(c) && IsAlive(c))

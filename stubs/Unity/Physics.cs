@@ -79,8 +79,6 @@ namespace UnityEngine
 		internal override void CopyStateFrom(Component original)
 		{
 			Rigidbody r = (Rigidbody)original;
-			velocity = r.velocity;
-			angularVelocity = r.angularVelocity;
 			centerOfMass = r.centerOfMass;
 		}
 	}

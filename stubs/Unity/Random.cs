@@ -14,13 +14,8 @@ namespace UnityEngine
 			generator = new System.Random(seed);
 		}
 
-		/// <summary>min..max-1; min when they are equal; with max below min, max+1..min.</summary>
-		public static int Range(int min, int max)
-		{
-			if (min <= max)
-				return (int)(min + generator.NextInt64((long)max - min));
-			return (int)(min - generator.NextInt64((long)min - max));
-		}
+		/// <summary>min..max-1; min when they are equal.</summary>
+		public static int Range(int min, int max) => (int)(min + generator.NextInt64((long)max - min));
 
 		/// <summary>Anywhere from min to max, both included; min may be above max.</summary>
 		public static float Range(float min, float max) => min + (max - min) * value;
