@@ -79,25 +79,37 @@ namespace StartProgram
 		}
 
 		/// <summary>
-		/// "-All_Guns": the nine weapons, each with its mounting points on every car.
+		/// "-All_Guns": the nine weapons, each with its mounting points on every car and its own
+		/// damage per shot, seconds between shots and range (a launcher's missile does its own damage).
 		/// </summary>
 		static GameObject BuildAllGuns()
 		{
 			GameObject allGuns = Root("-All_Guns", new Vector3(0, -100, 0));
-			Vector3[] primaryPoints = {
-				new Vector3(-0.6f, 0.3f, 1.2f), new Vector3(0.6f, 0.3f, 1.2f), new Vector3(0, 0.4f, 0.4f),
-				new Vector3(-0.6f, 0.3f, -0.4f), new Vector3(0.6f, 0.3f, -0.4f) };
-			Vector3[] secondaryPoints = { new Vector3(-0.7f, 0.3f, -1.4f), new Vector3(0.7f, 0.3f, -1.4f), new Vector3(0, 0.4f, -1.0f) };
+			// Guns at the front corners and on a rack at the back, which takes the launchers too, all low
+			// enough for a shot or a missile to meet a car ahead. In the garage view of a 1280x720 screen
+			// each point lies 34 px or more from every other: past its 28 px drop square and half the 62 px
+			// square that picks a mounted weapon, so a drop or a tap aimed at one never takes another.
+			Vector3[] primaryPoints = { new Vector3(-0.6f, 0.2f, 1.6f), new Vector3(0.6f, 0.2f, 1.6f), new Vector3(0, 0.4f, -1.6f) };
+			Vector3[] secondaryPoints = { new Vector3(-0.9f, 0.4f, -1.6f), new Vector3(0.9f, 0.4f, -1.6f), new Vector3(0, 0.4f, -1.6f) };
 			string[] primaryNames = { "Heavy Shooter", "Machine Gun", "Big Shot Gun", "Mini Machine Gun", "Shot Gun", "Turret" };
 			string[] secondaryNames = { "Big Missile Launcher", "Missile", "Hand Grenade" };
+			// Every shot costs the same ammo: the machine guns spend it fast, the heavy guns slowly. The
+			// machine gun reaches well past the 60 within which a computer car, the boss too, opens fire.
+			float[] damage = { 3, 1, 6, 0.5f, 3, 1 }, reload = { 0.5f, 0.08f, 1.2f, 0.06f, 0.6f, 0.5f }, range = { 200, 150, 30, 100, 45, 100 };
+			float[] launcherReload = { 2, 1, 0.5f };
 			for (int i = 0; i < AllWeaponsName.listOfPrimaryWeaponsName.Length; i++)
-				Weapon(allGuns, AllWeaponsName.listOfPrimaryWeaponsName[i], primaryNames[i], WeaponController.weaponType.Primary, 300 + 100 * i, primaryPoints, new Vector3(0.4f, 0.4f, 0.8f));
+			{
+				WeaponController gun = Weapon(allGuns, AllWeaponsName.listOfPrimaryWeaponsName[i], primaryNames[i], WeaponController.weaponType.Primary, 300 + 100 * i, primaryPoints, new Vector3(0.4f, 0.4f, 0.8f));
+				gun.damage = damage[i];
+				gun.reloadTime = reload[i];
+				gun.range = range[i];
+			}
 			for (int i = 0; i < AllWeaponsName.listOfSecondaryWeaponsName.Length; i++)
-				Weapon(allGuns, AllWeaponsName.listOfSecondaryWeaponsName[i], secondaryNames[i], WeaponController.weaponType.Secondary, 600 + 200 * i, secondaryPoints, new Vector3(0.5f, 0.4f, 0.8f));
+				Weapon(allGuns, AllWeaponsName.listOfSecondaryWeaponsName[i], secondaryNames[i], WeaponController.weaponType.Secondary, 600 + 200 * i, secondaryPoints, new Vector3(0.5f, 0.4f, 0.8f)).reloadTime = launcherReload[i];
 			return allGuns;
 		}
 
-		static void Weapon(GameObject allGuns, string name, string displayName, WeaponController.weaponType type, int cost, Vector3[] points, Vector3 size)
+		static WeaponController Weapon(GameObject allGuns, string name, string displayName, WeaponController.weaponType type, int cost, Vector3[] points, Vector3 size)
 		{
 			GameObject w = Child(allGuns, name, Vector3.zero);
 			Show(w, "Weapon");
@@ -115,7 +127,7 @@ namespace StartProgram
 				Child(w, "AimPoint", new Vector3(0, 0, 0.5f));
 				GameObject muzzle = Child(w, "Muzzle", new Vector3(0, 0, 0.6f));
 				IntelligentTurret turret = w.AddComponent<IntelligentTurret>();
-				turret.delayBetweenHit = 0.5f;
+				turret.delayBetweenHit = 1f;
 				turret.Power = 1;
 				turret.ParticlePoolIndex = 5;
 				turret.MaxMinYAngle = new Vector2(0, 360);
@@ -125,6 +137,7 @@ namespace StartProgram
 				// Only a mounted turret aims: WeaponController switches it on for a car.
 				turret.enabled = false;
 			}
+			return wc;
 		}
 	}
 }

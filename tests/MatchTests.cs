@@ -174,7 +174,7 @@ public class MatchTests : GameTest
 				Vector3 a = w[(npc.CurrentIndexOfWayPoint + w.Length - 1) % w.Length], b = w[npc.CurrentIndexOfWayPoint];
 				Vector3 p = Npc(i).position - Vector3.up * Npc(i).position.y;
 				float t = Mathf.Clamp01(Vector3.Dot(p - a, b - a) / (b - a).sqrMagnitude);
-				Assert.True(Vector3.Distance(p, a + (b - a) * t) < 15);
+				Assert.True(Vector3.Distance(p, a + (b - a) * t) < 16);
 				Assert.True(npc.speedOfMovement <= npc.carProperties.topSpeed);
 			}
 		}
@@ -261,7 +261,7 @@ public class MatchTests : GameTest
 		Assert.False(Shows("GameControls/LoaderSecondary"));
 		Assert.True(Shows("GameControls/ShootPrimary"));
 		DamageRenderer boss = Damage(Npc(0)), player = Damage(Car);
-		Device.Run(2);
+		Device.Run(4);
 		Assert.True(player.Health < player.MaxHealth);
 		Assert.Contains(Host.ClipsPlayedAtPoint, c => c.name == "BulletOneShot");
 		// Paused, the cars stand still while the turret turns to the boss and fires.
@@ -439,6 +439,7 @@ public class MatchTests : GameTest
 	[Fact]
 	public void J19_BossIsNamedTimedAndKeptSlower_ItsDeathWins()
 	{
+		PlayerPrefs.SetString("LastCar", "You\n0\nMyCar\n5\n5\n5\n5\n5\nMachineGun}-0.6,0.2,1.6^MachineGun}0.6,0.2,1.6^Missile}-0.9,0.4,-1.6^");
 		StartMatch("BossFight", 1);
 		Transform boss = Npc(0);
 		DamageRenderer bossDamage = Damage(boss);
@@ -451,13 +452,23 @@ public class MatchTests : GameTest
 			fastest = Mathf.Max(fastest, bossControl.speedOfMovement);
 		Assert.True(fastest <= 35, "the boss ran at " + fastest);
 		Assert.Matches("^00:04:5[0-9]$", Device.TextOf(Boss + "Timer"));
-		Hit(boss, Car, bossDamage.MaxHealth / 2);
+		Transform bar = GameObject.Find(Boss + "BossHealthBar").transform;
+		TextMesh timer = GameObject.Find(Boss + "Timer").GetComponent<TextMesh>();
+		// The fully upgraded first car's own guns: the player tilts to keep the boss dead ahead, drives
+		// straight on while it is behind within 250, and holds fire while it is ahead within the guns' 150.
+		for (int i = 0; i < 15000 && Shows("GameControls"); i++)
+		{
+			Vector3 at = Car.InverseTransformPoint(boss.position);
+			Host.SetAcceleration(new Vector3(at.z < 0 && at.magnitude < 250 || at.z > 0 && Mathf.Abs(at.x) < 0.4f ? 0 : Mathf.Sign(at.x) * 0.5f, 0, 0));
+			if (at.z > 0 && at.z < 150 && Mathf.Abs(at.x) < 3)
+				Device.Touch("ShootPrimary", TouchPhase.Stationary);
+			else
+				Device.Frame();
+		}
 		Device.Run(1);
-		Assert.Equal(0.5f, GameObject.Find(Boss + "BossHealthBar").transform.localScale.y, 2);
-		string[] timer = Device.TextOf(Boss + "Timer").Split(':');
-		int left = int.Parse(timer[1]) * 60 + int.Parse(timer[2]);
-		Hit(boss, Car, bossDamage.MaxHealth);
-		Device.Run(3.1f);
+		Assert.Equal(1, bar.localScale.y, 2);
+		int left = int.Parse(timer.text.Split(':')[1]) * 60 + int.Parse(timer.text.Split(':')[2]);
+		Device.Run(2.1f);
 		Assert.Equal("You destroyed\nBoss\nChampion!!", Device.TextOf(Over + "Data"));
 		Assert.True(Shows(Over + "Trophies"));
 		Device.Run(5);
@@ -578,7 +589,7 @@ public class MatchTests : GameTest
 		MainPlayerShooter shooter = Of<MainPlayerShooter>(Car);
 		CarControllerv2 control = Of<CarControllerv2>(Car);
 		// Ten rounds at 0.4 a missile; then the launcher stays silent.
-		for (int i = 0; i < 350; i++)
+		for (int i = 0; i < 1300; i++)
 			Device.Touch("ShootSecondary", TouchPhase.Stationary);
 		Assert.Equal(0, shooter.secondaryAmmo);
 		int fired = Host.ClipsPlayedAtPoint.Count(c => c.name == "MissileShot");

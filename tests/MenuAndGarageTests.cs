@@ -10,7 +10,7 @@ public class MenuAndGarageTests : GameTest
 	// Seeds set when the game-mode screen first shows, for the draw 2 s later (after the backdrop
 	// camera's draw of each frame): 0, the prompt, or not.
 	const int PromptSeed = 2, NoPromptSeed = 1;
-	const string DefaultWeapons = "MachineGun}-0.6,0.3,1.2^MachineGun}0.6,0.3,1.2^Missile}-0.7,0.3,-1.4^";
+	const string DefaultWeapons = "MachineGun}-0.6,0.2,1.6^MachineGun}0.6,0.2,1.6^Missile}-0.9,0.4,-1.6^";
 
 	static void SavePrefs(params (string key, int value)[] prefs)
 	{
@@ -143,7 +143,7 @@ public class MenuAndGarageTests : GameTest
 		Assert.Equal("You", MultiplayerLogic.currentPlayerCarData.playerName);
 		Assert.Equal(0, CarSelectionScreen.IndexOfCar);
 		Assert.Equal(DefaultWeapons, PlayerPrefs.GetString("AICar_1_AquiredWeapons"));
-		Assert.Equal(new[] { "MachineGun(Clone) (-0.60, 0.30, 1.20)", "MachineGun(Clone) (0.60, 0.30, 1.20)", "Missile(Clone) (-0.70, 0.30, -1.40)" }, Mounted(1));
+		Assert.Equal(new[] { "MachineGun(Clone) (-0.60, 0.20, 1.60)", "MachineGun(Clone) (0.60, 0.20, 1.60)", "Missile(Clone) (-0.90, 0.40, -1.60)" }, Mounted(1));
 		NoExceptions();
 	}
 
@@ -540,7 +540,7 @@ public class MenuAndGarageTests : GameTest
 
 	static bool[] OpenMarkers()
 	{
-		return Weapons.MarkersPosColorMngr.Take(5).Select(m => m.isOpen).ToArray();
+		return Weapons.MarkersPosColorMngr.Take(3).Select(m => m.isOpen).ToArray();
 	}
 
 	/// <summary>
@@ -572,10 +572,10 @@ public class MenuAndGarageTests : GameTest
 		Assert.True(Shows("WeaponsScreen/RemoveWeapon"));
 		Assert.False(Shows("WeaponsScreen/Controls"));
 		// The default loadout's machine guns close the two front points.
-		Assert.Equal(new[] { false, false, true, true, true }, OpenMarkers());
+		Assert.Equal(new[] { false, false, true }, OpenMarkers());
 
 		DropOnMarker(2);
-		Assert.Contains("HeavyShooter (0.00, 0.40, 0.40)", Mounted(1));
+		Assert.Contains("HeavyShooter (0.00, 0.40, -1.60)", Mounted(1));
 		Assert.True(Shows("WeaponsScreen/Controls"));
 		Assert.False(Shows("WeaponsScreen/RemoveWeapon"));
 
@@ -584,7 +584,25 @@ public class MenuAndGarageTests : GameTest
 		Device.Tap("GoBack");
 		StartJunkYard();
 		Assert.Equal(4, Mounted(1).Length);
-		Assert.Contains("HeavyShooter(Clone) (0.00, 0.40, 0.40)", Mounted(1));
+		Assert.Contains("HeavyShooter(Clone) (0.00, 0.40, -1.60)", Mounted(1));
+
+		// On a car without weapons, a drop aimed at each group's last open point, with the points before
+		// it still open, mounts there, until every point is taken.
+		PlayerPrefs.SetString("LastCar", "You\n0\nMyCar\n0\n0\n0\n0\n0\n");
+		PlayerPrefs.DeleteKey("AICar_1_AquiredWeapons");
+		SavePrefs(("ExtraWeapons_HeavyShooter", 3), ("ExtraWeapons_BigMissileLauncher", 2));
+		StartJunkYard();
+		OpenGarage();
+		Device.Tap("Weapons");
+		for (int i = 0; i < 5; i++)
+		{
+			Device.Tap(i < 3 ? "PrimaryGroup" : "SecondaryGroup");
+			int last = System.Array.FindLastIndex(Weapons.MarkersPosColorMngr, m => m && m.isOpen && m.transform.position.y > -100);
+			Vector3 aimed = Weapons.Markers[last].transform.position;
+			DropOnMarker(last);
+			Assert.Equal(aimed.ToString(), GarageCar(1).GetChild(GarageCar(1).childCount - 1).position.ToString());
+		}
+		Assert.Equal(5, Mounted(1).Length);
 		NoExceptions();
 	}
 
@@ -612,7 +630,7 @@ public class MenuAndGarageTests : GameTest
 		StartJunkYard();
 		OpenGarage();
 		Device.Tap("Weapons");
-		Vector3 frontLeft = new Vector3(-0.6f, 0.3f, 1.2f);
+		Vector3 frontLeft = new Vector3(-0.6f, 0.2f, 1.6f);
 		TapWeaponAt(frontLeft);
 		Assert.True(Shows("WeaponsScreen/RemoveWeaponSubScreen"));
 		Assert.False(Shows("WeaponsScreen/Controls"));
@@ -623,13 +641,13 @@ public class MenuAndGarageTests : GameTest
 
 		TapWeaponAt(frontLeft);
 		Device.Tap("Remove");
-		Assert.DoesNotContain("MachineGun(Clone) (-0.60, 0.30, 1.20)", Mounted(1));
+		Assert.DoesNotContain("MachineGun(Clone) (-0.60, 0.20, 1.60)", Mounted(1));
 		Assert.True(Shows("WeaponsScreen/Controls"));
 		Device.Tap("PrimaryGroupNext");
 		Assert.Equal("1 Unit(s)", Device.TextOf("WeaponsScreen/PrimaryUnits"));
 
 		Device.Tap("PrimaryGroup");
-		Assert.Equal(new[] { true, false, true, true, true }, OpenMarkers());
+		Assert.Equal(new[] { true, false, true }, OpenMarkers());
 		NoExceptions();
 	}
 }
