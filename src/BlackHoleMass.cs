@@ -12,11 +12,12 @@ public class BlackHoleMass : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		
+		Shader.SetGlobalFloat("_Mass", _Mass);
+		Shader.SetGlobalVector("_BPOS", transform.position);
 	}
 
 	/// <summary>
-	/// These globals are set only here, so they update only while gizmos draw.
+	/// The editor's gizmo pass sets the same globals, so they update while the game is stopped too.
 	/// </summary>
 	void OnDrawGizmos()
 	{

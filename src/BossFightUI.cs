@@ -29,8 +29,7 @@ public class BossFightUI : MonoBehaviour {
 	void SetGameOverScreen()
 	{
 
-		// The elapsed time assumes the timer began at 300 seconds, whatever MaxSeconds is set to.
-		LeaderBoardElementsManager.SetLeatTimeBossFight(300 - secondsCount);
+		LeaderBoardElementsManager.SetLeatTimeBossFight(MaxSeconds - secondsCount);
 		// A win scores 1000 plus the seconds left minus 500, so winning with 120 seconds left
 		// gives 620.
 		gameOverScreen.ShowForBossFight (didWon?(1000+(secondsCount-500)):0,didWon);
@@ -50,6 +49,7 @@ public class BossFightUI : MonoBehaviour {
 		if(secondsCount==0)
 		{
 			CancelInvoke("RandomSpeedChangeAI");
+			CancelInvoke("EnableBossControl");
 			UI.SetActive(false);
 			Controls.SetActive(false);
 			didWon=false;
@@ -176,12 +176,13 @@ public class BossFightUI : MonoBehaviour {
 	public void SetHealth(float health)
 	{
 		float ratio=health*inverseMaxHealthOfBoss;
-		// The boss dies only once, before any game-over. The health bar scale is still set for any
-		// ratio.
-		if(ratio<=0.0f && !GameOverSCreen.isGameOver)
+		// The boss dies only once, before any game-over is shown or on its way. The health bar
+		// scale is still set for any ratio.
+		if(ratio<=0.0f && !GameOverSCreen.isGameOver && !IsInvoking("SetGameOverScreen"))
 		{
 			ratio=0.0f;
 			CancelInvoke("RandomSpeedChangeAI");
+			CancelInvoke("EnableBossControl");
 			CancelInvoke("RunAndSetCounter");
 			UI.SetActive(false);
 			Controls.SetActive(false);

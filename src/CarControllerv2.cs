@@ -106,6 +106,7 @@ public class CarControllerv2 : CarControllerv2Parent {
 			if(!canMoveAndControl && AssignAllInGameStart.Instance.ArrowToR.activeInHierarchy){
 				AssignAllInGameStart.Instance.ArrowToR.SetActive(false);
 			}
+			CancelInvoke("ShowTapOnReset");
 			canMoveAndControl = true;
 			// A value far in the past keeps the reset-hint window in Update from opening while
 			// grounded.

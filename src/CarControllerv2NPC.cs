@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 
@@ -325,9 +326,9 @@ public class CarControllerv2NPC : CarControllerv2Parent
 			}
 			currentWayPoint = DeviateCheckPoint(theWayPoints[CurrentIndexOfWayPoint],theWayPoints[(CurrentIndexOfWayPoint == theWayPoints.Length-1)? 0 :CurrentIndexOfWayPoint +1]);
 
-			// Brakes slightly when a waypoint is reached; the Log10 is negative below speed 1, so
-			// the clamp below guards the result.
-			speedOfMovement -= 3*Time.deltaTime *(Mathf.Log10(speedOfMovement))*TimeExtended.timeScale[0];
+			// Brakes slightly when a waypoint is reached; below speed 1 the Log10 would be negative,
+			// so it counts as zero there.
+			speedOfMovement -= 3*Time.deltaTime *(Mathf.Max(0, Mathf.Log10(speedOfMovement)))*TimeExtended.timeScale[0];
 			if(speedOfMovement < 0) speedOfMovement = 0;
 
 		}
@@ -584,10 +585,10 @@ public class CarControllerv2NPC : CarControllerv2Parent
 		string[] a = data.Split ('\n');
 		List <Vector3> l= new List<Vector3>();
 		// The last split element is skipped, so the data is expected to end with a newline.
-		// Parsing uses the current culture.
+		// The floats are read with a point, whatever the device's culture.
 		for (int i=0; i<a.Length-1; i++) {
 			string[] b = a[i].Split(',');
-			l.Add( new Vector3 (float.Parse(b[0]),float.Parse(b[1]),float.Parse(b[2])));
+			l.Add( new Vector3 (float.Parse(b[0], CultureInfo.InvariantCulture),float.Parse(b[1], CultureInfo.InvariantCulture),float.Parse(b[2], CultureInfo.InvariantCulture)));
 		}
 
 		Vector3[] tr = l.ToArray();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// A hit: who attacked and how much. The text form carries the attacker as its id, for the network
@@ -22,12 +23,12 @@ public class DamageData
 	/// </summary>
 	public string toStringFormat()
 	{
-		return attackerId + "#" + damage;
+		return attackerId + "#" + damage.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public static DamageData FromString(string data)
 	{
 		string[] parts = data.Split('#');
-		return new DamageData(AssignAllInGameStart.Instance.IdtoTransform[parts[0]], float.Parse(parts[1]), parts[0]);
+		return new DamageData(AssignAllInGameStart.Instance.IdtoTransform[parts[0]], float.Parse(parts[1], CultureInfo.InvariantCulture), parts[0]);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class DetectLapChecker : MonoBehaviour {
 
@@ -48,12 +49,14 @@ public class DetectLapChecker : MonoBehaviour {
 							print(nullette);
 								// Each line holds six comma-separated floats: center x,y,z then
 								// size x,y,z.
-								Bounds bnds = new Bounds (new Vector3 (float.Parse (centerExtent [0]), float.Parse (centerExtent [1]), float.Parse (centerExtent [2])), new Vector3 (float.Parse (centerExtent [3]), float.Parse (centerExtent [4]), float.Parse (centerExtent [5])));
+								Bounds bnds = new Bounds (new Vector3 (float.Parse (centerExtent [0], CultureInfo.InvariantCulture), float.Parse (centerExtent [1], CultureInfo.InvariantCulture), float.Parse (centerExtent [2], CultureInfo.InvariantCulture)), new Vector3 (float.Parse (centerExtent [3], CultureInfo.InvariantCulture), float.Parse (centerExtent [4], CultureInfo.InvariantCulture), float.Parse (centerExtent [5], CultureInfo.InvariantCulture)));
 								ListOfBounds [counter] = bnds;
 
 								counter++;
 						}
 		}
+		System.Array.Resize (ref ListOfBounds, counter);
+		LengthOfLapCheckPoint = counter;
 
 	}
 	// Use this for initialization

@@ -45,9 +45,8 @@ public class FullRepairAnimation : MonoBehaviour {
 	{
 
 		float health = mainCarDmgRenderer.Health;
-		// The rate factor is 0.1 per second, so each frame moves a tenth-per-second of the
-		// remaining gap toward the target.
-		health = Mathf.Lerp (health, targetValue, Time.deltaTime * (23/230.0f)); // Animation 10 sec.
+		// Each second adds a tenth of the target, so a repair from zero takes 10 seconds.
+		health += Time.deltaTime * targetValue * (23/230.0f); // Animation 10 sec.
 		
 
 		// Once health reaches the target it is clamped and the component disables itself.

@@ -122,7 +122,7 @@ public class IntelligentTurret : MonoBehaviour {
 								Collider c = hit.collider;
 								Vector3 position = hit.point;
 								c.SendMessage ("AquireDamage", new DamageData (MainObject.transform, Power, AssignAllInGameStart.Instance.TransformToID [MainObject.transform]), SendMessageOptions.DontRequireReceiver);
-								GameObject o = ThePoolManager.Instance.allPools [5].GetObject ();
+								GameObject o = ThePoolManager.Instance.allPools [ParticlePoolIndex].GetObject ();
 								o.transform.position = position;
 								// The pooled hit effect is parented to the struck collider so it
 								// moves with it.

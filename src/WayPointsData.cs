@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 
 public struct ResetPositionData
@@ -51,7 +52,7 @@ public class WayPointsData : MonoBehaviour {
 		for (int i =0; i<splitString.Length-1; i++) {
 			//last elemnt is extra beacuse trailing "\n";
 			string[] elemnts = splitString[i].Split(',');
-			vectors.Add(new Vector3(float.Parse(elemnts[0]), float.Parse(elemnts[1]), float.Parse(elemnts[2])));
+			vectors.Add(new Vector3(float.Parse(elemnts[0], CultureInfo.InvariantCulture), float.Parse(elemnts[1], CultureInfo.InvariantCulture), float.Parse(elemnts[2], CultureInfo.InvariantCulture)));
 		}
 
 		Vector3[] retVector = vectors.ToArray ();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public struct WeaponData
 {
@@ -16,7 +17,7 @@ public struct WeaponData
 	{
 		// Format is name}x,y,z, so a weapon name must not contain "}".
 		string _retStr = weaponName+"}"+
-			weaponLocalPosition.x+","+weaponLocalPosition.y+","+weaponLocalPosition.z;
+			weaponLocalPosition.x.ToString(CultureInfo.InvariantCulture)+","+weaponLocalPosition.y.ToString(CultureInfo.InvariantCulture)+","+weaponLocalPosition.z.ToString(CultureInfo.InvariantCulture);
 		return _retStr;
 	}
 	
@@ -28,8 +29,8 @@ public struct WeaponData
 		returnData.weaponName=splitStgs[0];
 		
 		string[] posXYZ = splitStgs [1].Split (',');
-		returnData.weaponLocalPosition = new Vector3 (float.Parse (posXYZ [0]), 
-		                                              float.Parse (posXYZ [1]),float.Parse (posXYZ [2]));
+		returnData.weaponLocalPosition = new Vector3 (float.Parse (posXYZ [0], CultureInfo.InvariantCulture), 
+		                                              float.Parse (posXYZ [1], CultureInfo.InvariantCulture),float.Parse (posXYZ [2], CultureInfo.InvariantCulture));
 		return returnData;
 		
 	}

@@ -607,13 +607,15 @@ public class MatchTests : GameTest
 		Hit(Car, Npc(0), 6);
 		Car.position = GameObject.Find("Rest/PowerRepair").transform.position;
 		Device.Run(5);
-		// About a tenth of the way back to 10 each second.
-		Assert.InRange(Damage(Car).Health, 5, 9);
+		// A tenth of the full 10 back each second.
+		Assert.InRange(Damage(Car).Health, 8.5f, 9.2f);
 		Car.position = GameObject.Find("Rest/PowerBoost").transform.position;
 		Device.Frame();
 		Assert.Equal(60, control.carProperties.topSpeed);
 		Device.Run(3);
 		Assert.Equal(70, Camera.main.fieldOfView);
+		Assert.Equal(10, Damage(Car).Health);
+		Assert.False(FullRepairAnimation.Instance.enabled);
 		Device.Run(1.8f);
 		Assert.False(Shows("Rest/PowerFullAmmo"));
 		Device.Run(0.3f);

@@ -1,6 +1,7 @@
 // J26..J33: the multiplayer lobby and network cars, the intro, material and shader effects, editor
 // tools, saved data, the wheel car demo and the start-up log.
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -491,7 +492,7 @@ public class OtherJobsTests : GameTest
 	}
 
 	[Fact]
-	public void J29_FramesCycleNineTexturesAndTheBlackHoleSetsItsGlobalsInTheGizmoPass()
+	public void J29_FramesCycleNineTexturesAndTheBlackHoleSetsItsGlobalsEachFrame()
 	{
 		GameObject g = new GameObject("Frames");
 		g.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Frames"));
@@ -511,8 +512,6 @@ public class OtherJobsTests : GameTest
 		hole.transform.position = new Vector3(1, 2, 3);
 		hole.AddComponent<BlackHoleMass>()._Mass = 5;
 		Device.Frame();
-		Assert.Equal(0, Shader.GetGlobalFloat("_Mass"));
-		Host.DrawGizmos();
 		Assert.Equal(5, Shader.GetGlobalFloat("_Mass"));
 		Assert.Equal(new Vector3(1, 2, 3), Shader.GetGlobalVector("_BPOS"));
 		NoExceptions();
@@ -640,6 +639,20 @@ public class OtherJobsTests : GameTest
 		Assert.Equal(sent.Position, got.Position);
 		Assert.Equal(sent.Eulers, got.Eulers);
 		Assert.Equal(42.75f, got.Speed);
+
+		// A device that writes decimals with a comma keeps the same texts.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(text, new Cardata(text).ToStringFormat());
+			Assert.Equal(sent.ToStringFormat(), PositionEulers.ObjectFromString(sent.ToStringFormat()).ToStringFormat());
+			Assert.Contains("$42.75", sent.ToStringFormat());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
