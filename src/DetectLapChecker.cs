@@ -38,7 +38,6 @@ public class DetectLapChecker : MonoBehaviour {
 		// The data is expected to end with a newline, so the split yields one extra empty element
 		// that is not counted as a checkpoint.
 		ListOfBounds = new Bounds[splitString.Length - 1]; //Ignoring Last Line Null Value;.
-		LengthOfLapCheckPoint = splitString.Length - 1;
 		int counter = 0;
 		foreach (string nullette in splitString) {
 						// Lines of one character or less are skipped, so a blank or
