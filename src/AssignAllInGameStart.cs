@@ -143,7 +143,7 @@ public class AssignAllInGameStart : MonoBehaviour {
 	public void SomeCarDestroyedBySome(Transform byCar,GameObject to)
 	{
 
-		if(Multiplayer_Client.gametype==2)
+		if(Multiplayer_Client.gametype==GameType.DeathMatch)
 		{
 			GameObject destroyingGameObject=byCar.gameObject;
 			// In team deathmatch, different layers mean the kill was on an enemy. The killer's
@@ -345,7 +345,7 @@ public class AssignAllInGameStart : MonoBehaviour {
 	void AssignTeam (int counter,GameObject o)
 	{
 
-		if (Multiplayer_Client.gametype != 2) {
+		if (Multiplayer_Client.gametype != GameType.DeathMatch) {
 						o.layer = 9;
 		} else {
 

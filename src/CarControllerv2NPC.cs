@@ -112,7 +112,7 @@ public class CarControllerv2NPC : CarControllerv2Parent
 		print ("----GameType : ------" + Multiplayer_Client.gametype);
 
 		// Random speed changes run only when gametype is 2.
-		if(Multiplayer_Client.gametype == 2)
+		if(Multiplayer_Client.gametype == GameType.DeathMatch)
 		{
 			Invoke ("RandomSpeedChangeAI", UnityEngine.Random.Range (5, 10));
 		}

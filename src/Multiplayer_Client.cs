@@ -169,7 +169,7 @@ public class Multiplayer_Client : UIScreen
 			//all communication done, now tabulate result
 			if(Race_numberOfVote < DeathMatch_numberOfVote)
 			{
-				gametype = 2; //Deathmatch
+				gametype = GameType.DeathMatch; //Deathmatch
 			}
 			else if(Race_numberOfVote > DeathMatch_numberOfVote)
 			{
@@ -180,7 +180,7 @@ public class Multiplayer_Client : UIScreen
 				// so gametype stays 0 or 2.
 				gametype = Random.Range(0,100)%2; //0 or 1
 				if(gametype == 1)
-					gametype = 2; //if 1, set to 2
+					gametype = GameType.DeathMatch; //if 1, set to 2
 			}
 			
 			// Input stays off until LoadMapVoteScreen re-enables it; the result goes out at 1 s,
@@ -230,7 +230,7 @@ public class Multiplayer_Client : UIScreen
 
 	void SetResult()
 	{
-		if(gametype == 2)
+		if(gametype == GameType.DeathMatch)
 		{
 			resultTextMesh.text = "Game Type ::  DeathMatch";
 		} else {

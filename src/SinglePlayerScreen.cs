@@ -25,7 +25,7 @@ public class SinglePlayerScreen : UIScreen
 
 	void Action_DeathMatch()
 	{
-		StartWithComputerCars(2);
+		StartWithComputerCars(GameType.DeathMatch);
 	}
 
 	void Action_BossFight()

@@ -169,7 +169,7 @@ public class MenuAndGarageTests : GameTest
 
 	[Theory]
 	[InlineData("Race", 0)]
-	[InlineData("DeathMatch", 2)]
+	[InlineData("DeathMatch", GameType.DeathMatch)]
 	[InlineData("BossFight", 3)]
 	public void J3_AGameTypeSetsTheComputerCarsAndShowsTheMaps(string button, int gameType)
 	{

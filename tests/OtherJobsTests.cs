@@ -140,7 +140,7 @@ public class OtherJobsTests : GameTest
 		Assert.Equal("<color=yellow>You</color> Joined\n<color=yellow>Ann</color> Joined\n<color=yellow>Bob</color> Joined\n", Device.TextOf(Lobby + "/PlayersConnected/Joined"));
 		Assert.True(Device.RunUntilLevel("MainGameScene3", 2.2f));
 		Assert.Equal(new[] { "You" }, Sent("Remote_ImReady"));
-		Assert.Equal(2, Multiplayer_Client.gametype);
+		Assert.Equal(GameType.DeathMatch, Multiplayer_Client.gametype);
 		Assert.Equal(3, MapSelectionScreen.mapIndex);
 		Assert.Single(Sent("Remote_SendRaceVote"));
 		Assert.Equal(new[] { "2" }, Sent("Remote_GetGameType"));
