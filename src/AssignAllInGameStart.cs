@@ -276,8 +276,7 @@ public class AssignAllInGameStart : MonoBehaviour {
 
 
 
-		int gameType = Multiplayer_Client.gametype;
-		if (gameType == 0) {
+		if (Multiplayer_Client.gametype == 0) {
 			_RaceUI.SetActive(true);
 			_RaceUI.SendMessage("Activate");
 		}

@@ -25,8 +25,6 @@ public class CarUprade : UIScreen
 	
 	void Action_GoBack ()
 	{	
-		Vector3 vec = ScreenManager.Instance.carSelectionSwipe.CurrentCar.InverseTransformPoint(
-			Camera.main.transform.position);
 		// Returns the car and camera to the fixed spots used by the selection screen, rotating the
 		// car to face 180 degrees.
 		ScreenManager.Instance.SetScreen(ScreenManager.ScreenType.CarSelection);

@@ -104,7 +104,7 @@ public class LeaderBoardElementsManager : MonoBehaviour
     static void OnAuthCB(bool result)
     {
         Debug.Log("GPGUI: Got Login Response: " + result);
-        if (result == true)
+        if (result)
         {
             // Persisted so later launches sign in automatically.
             PlayerPrefs.SetInt("isFirstApp", 999);

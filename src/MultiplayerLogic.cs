@@ -126,7 +126,6 @@ public class MultiplayerLogic : MonoBehaviour
 
 	    foreach (KeyValuePair<string, string> kps in opponentPlayerIds)
 	    {
-	        string _displayName = kps.Value;
 	        string _Id = kps.Key;
             for (int i = 0; i < allIds[j]; ++i)
 	        {

@@ -100,7 +100,7 @@ using System.Collections.Generic;
 					// The pointer is shifted up and right by PositionShift so the dragged weapon
 					// is not hidden under the finger. The same shifted point is used for marker
 					// hits further down.
-					Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay ((Vector3)(Mpos + PositionShift * Vector2.one)).GetPoint (5f);
+					Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay (Mpos + PositionShift * Vector2.one).GetPoint (5f);
 					weapon.transform.position = pos;
 					Vector2 pos2d=Mpos;
 					// Dropping on the remove button puts the unit back into extraWeapons, so
@@ -570,7 +570,7 @@ using System.Collections.Generic;
 				isPrimary=true;
 				weapon = (GameObject)Instantiate (primaryWpnSelcnLogic.CurrentWeaponLink); 
 				weapon.transform.eulerAngles = Vector3.up * 90;
-				Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay ((Vector3)new Vector2(Screen.width*0.25f,Screen.height*0.5f)).GetPoint (5f);
+				Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay (new Vector2(Screen.width*0.25f,Screen.height*0.5f)).GetPoint (5f);
 				weapon.transform.position = pos;
 				PossibleLocation = null;
 				Vector3[] pLoc = primaryWpnSelcnLogic.currentWpnCntrl.weaponPosData [CarSelectionScreen.IndexOfCar].ListOfPoints;
@@ -642,7 +642,7 @@ using System.Collections.Generic;
 				isPrimary=false;
 				weapon = (GameObject)Instantiate (secondaryWpnSelcnLogic.CurrentWeaponLink); 
 				weapon.transform.eulerAngles = Vector3.up * 90;
-				Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay ((Vector3)new Vector2(Screen.width*0.25f,Screen.height*0.5f)).GetPoint (5f);
+				Vector3 pos =  ButtonClickAnimation.uiCamera.ScreenPointToRay (new Vector2(Screen.width*0.25f,Screen.height*0.5f)).GetPoint (5f);
 				weapon.transform.position = pos;
 				
 				PossibleLocation = null;
