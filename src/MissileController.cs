@@ -65,8 +65,8 @@ public class MissileController : MonoBehaviour {
 			TargetIfIntelligent = AICarsData.Instance.allAICars[Random.Range(0, t) ].transform;
 			Transform r = TargetIfIntelligent.root;
 			if( Multiplayer_Client.gametype == GameType.DeathMatch ) {
-				// In a death match, a target on the shooter's own layer is also dropped, so same-layer cars
-				// are never chosen.
+				// In a death match, a target on the shooter's own layer is also dropped, so same-layer
+				// cars are never chosen.
 				if(r == exclude || r.gameObject.layer == myLayer)
 					TargetIfIntelligent = null;
 			}
